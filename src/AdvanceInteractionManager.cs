@@ -19,7 +19,7 @@ public class AdvanceInteractionManager : zfMonoBehaviourSingleton<AdvanceInterac
     public void Show()
     {
         tokenDragHandler.Setup();
-        GameData<PXWGame, PXWPlayer, PXWStatistics> data = GameHolder.Instance.GetCurrentGameData();
+        GameData<PXWGame, PXWPlayer, PXWStatistics> data = GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData();
         // ptr is 0 for player one and 1 for player two; it picks which colour image is shown.
         int ptr = 0;
         if (data.Data.PlayerTwoID == data.Data.CurrentPlayer)

@@ -1,6 +1,5 @@
 using System;
 using Assets.Scripts.Shared;
-using ddNet.BaseLogic.ddNetMessaging.Signals.Players;
 using ddNet.Logic.PXW.Messages.Signals;
 using ddNet.Logic.PXW.Model;
 using UnityEngine;

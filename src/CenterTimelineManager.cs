@@ -28,7 +28,7 @@ public class CenterTimelineManager : zfMonoBehaviourSingleton<CenterTimelineMana
 
     public void SetPiece(Guid playerId, int destination, bool forcebottom)
     {
-        PXWGame Data = GameHolder.Instance.GetCurrentGameData().Data;
+        PXWGame Data = GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData().Data;
         GameObject token = player1Token;
         if (playerId == Data.PlayerTwoID)
         {
@@ -48,12 +48,12 @@ public class CenterTimelineManager : zfMonoBehaviourSingleton<CenterTimelineMana
     public Promises.Promise AdvancePiece(Guid playerId, int destination)
     {
         var def = new Promises.Deferred();
-        if (GameHolder.Instance.GetCurrentGameData() == null)
+        if (GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData() == null)
         {
             def.Resolve();
             return def.Promise();
         }
-        PXWGame Data = GameHolder.Instance.GetCurrentGameData().Data;
+        PXWGame Data = GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData().Data;
         GameObject token = player1Token;
         if (playerId == Data.PlayerTwoID)
         {

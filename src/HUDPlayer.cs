@@ -1,4 +1,3 @@
-using ddNet.Logic.PXW.Bot;
 using ddNet.Logic.PXW.Model;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,7 +30,7 @@ public class HUDPlayer : MonoBehaviour
     public void SetupValues(PXWPlayer player, bool nocoins)
     {
         // Throws if there is no current game.
-        PXWGame Data = GameHolder.Instance.GetCurrentGameData().Data;
+        PXWGame Data = GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData().Data;
         ProfilePicsRepo.Instance.GetProfilePic(player.ImageUrl).Done((tuple) =>
         {
             PlayerImage.texture = tuple.Item2;

@@ -19,7 +19,7 @@ public class InOutToggler : MonoBehaviour, UnityEngine.EventSystems.IPointerClic
 	{
 		// Taps are dropped while the game screen has another interaction running or any toggler is
 		// mid-transition; moving is static, so one transition blocks every toggler.
-		if (Assets.Scripts.GameScreen.MainGameScreenManager.Instance.InteractionState != Assets.Scripts.GameScreen.MainGameScreenManager.EInteractionState.NONE || moving) return;
+		if (Assets.Scripts.GameScreen.MainGameScreenManager.Instance.InteractionState != Assets.Scripts.GameScreen.InteractionState.NONE || moving) return;
 
 		var curTransition = tweener.CurrentTransition;
 

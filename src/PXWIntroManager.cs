@@ -1,21 +1,16 @@
 using UnityEngine;
-using garvoVo.BaseLogic.garvoVoMessaging;
-using garvoVo.BaseLogic.garvoVoMessaging.Signals.Matchmaking;
-using garvoVo.BaseLogic.ApiDesignHelpers;
-using garvoVo.BaseLogic.BaseModel;
+using ddNet.BaseLogic.ddNetMessaging.Signals.Matchmaking;
+using ddNet.BaseLogic.BaseModel;
 using I2.Loc;
-using LorsadexDotcom.Core;
 using System.Timers;
-using garvoVo.Logic.PXW.Controller;
-using garvoVo.Logic.PXW.MatchMaking;
-using garvoVo.Logic.PXW.Model;
+using ddNet.Logic.PXW.Controller;
+using ddNet.Logic.PXW.MatchMaking;
+using ddNet.Logic.PXW.Model;
 using Promises;
-using garvoVo.BaseLogic.Profile;
-using garvoVo.Logic.PXW.Events;
-using Holoville.HOTween;
-using garvoVo.Logic.Base.garvoVoMessaging;
-using garvoVo.BaseLogic.Social;
-using Net.UnionAssets.FREE;
+using ddNet.BaseLogic.Profile;
+using ddNet.Logic.PXW.Events;
+using ddNet.Logic.Base.ddNetMessaging;
+using ddNet.BaseLogic.Social;
 
 /// <summary>
 /// Intro screen for this game: starts the theme once loading ends, and on continue fades the logo
@@ -29,7 +24,7 @@ public class PXWIntroManager : IntroManagerBase<PXWGame, PXWPlayer, PXWStatistic
 	{
 		// The theme starts before the base load handling runs, so it is already playing when the
 		// intro shows.
-		MonoBehaviourSingleton<SoundManager>.Instance.Play ("Theme");
+		zfMonoBehaviourSingleton<SoundManager>.Instance.Play ("Theme");
 		base.OnLoadComplete();
 	}
 	

@@ -1,24 +1,20 @@
 using UnityEngine;
-using garvoVo.BaseLogic.garvoVoMessaging;
-using garvoVo.BaseLogic.garvoVoMessaging.Signals;
-using garvoVo.BaseLogic.garvoVoMessaging.Signals.Matchmaking;
-using garvoVo.BaseLogic.BaseModel;
-using garvoVo.BaseLogic.garvoVoApiCommands.Replys;
-using garvoVo.BaseLogic.Profile;
-using garvoVo.BaseLogic.Social;
-using garvoVo.Logic.Base.garvoVoMessaging;
-using garvoVo.Logic.PXW.AI;
-using garvoVo.Logic.PXW.MatchMaking;
-using garvoVo.Logic.PXW.Model;
+using ddNet.BaseLogic.ddNetMessaging.Signals;
+using ddNet.BaseLogic.ddNetMessaging.Signals.Matchmaking;
+using ddNet.BaseLogic.BaseModel;
+using ddNet.BaseLogic.ddNetApiCommands.Replys;
+using ddNet.BaseLogic.Profile;
+using ddNet.BaseLogic.Social;
+using ddNet.Logic.Base.ddNetMessaging;
+using ddNet.Logic.PXW.AI;
+using ddNet.Logic.PXW.MatchMaking;
+using ddNet.Logic.PXW.Model;
 using I2.Loc;
-using LorsadexDotcom.Core;
 using Promises;
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.AIBehaveRuntime;
-using Assets.Scripts.Net;
 using System.Linq;
-using Net.UnionAssets.FREE;
 
 /// <summary>
 /// Main menu for this game: sets up the camera, runs the startup checks and maps menu players to
@@ -112,7 +108,7 @@ public class PXWMainMenu : MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatisti
 		return deferred.Promise();
 	}
 
-	protected override void WaitForOtherPlayer(garvoVoMessageBase reply)
+	protected override void WaitForOtherPlayer(ddNetMessageBase reply)
 	{
 		// Only automatic matchmaking waits here; otherwise nothing happens.
 		if (AutoMatchMake)
@@ -134,15 +130,15 @@ public class PXWMainMenu : MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatisti
 					TwoPlayerGameParameters Players = new TwoPlayerGameParameters
 					{
 						Name1 = seekorcreate.OwnPlayerInfo.DisplayName,
-						Id1 = seekorcreate.OwnPlayerInfo.garvoVoId,
+						Id1 = seekorcreate.OwnPlayerInfo.ddNetId,
 						Name2 = seekorcreate.OtherPlayerInfo.DisplayName,
-						Id2 = seekorcreate.OtherPlayerInfo.garvoVoId,
+						Id2 = seekorcreate.OtherPlayerInfo.ddNetId,
 						Pic1 = seekorcreate.OwnPlayerInfo.ProfilePicUrl,
 						Pic2 = seekorcreate.OtherPlayerInfo.ProfilePicUrl
 					};
 					// On both paths the own player id is the only urgent event id, and the log
 					// positions list is empty.
-					urgenteventids.Add(seekorcreate.OwnPlayerInfo.garvoVoId);
+					urgenteventids.Add(seekorcreate.OwnPlayerInfo.ddNetId);
 					this.zfInstantReference<MessageManager>().RequestStartGame(false, GameType.OnlinePvP, logpostitions, seekorcreate.GameId, seekorcreate.TurnTimeInMinutes, urgenteventids, Players, (PXWAdditionalGameData) seekorcreate.AdditionalGameData);
 				}
 				else
@@ -150,14 +146,14 @@ public class PXWMainMenu : MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatisti
 					TwoPlayerGameParameters Players = new TwoPlayerGameParameters
 					{
 						Name1 = seekorcreate.OtherPlayerInfo.DisplayName,
-						Id1 = seekorcreate.OtherPlayerInfo.garvoVoId,
+						Id1 = seekorcreate.OtherPlayerInfo.ddNetId,
 						Name2 = seekorcreate.OwnPlayerInfo.DisplayName,
-						Id2 = seekorcreate.OwnPlayerInfo.garvoVoId,
+						Id2 = seekorcreate.OwnPlayerInfo.ddNetId,
 						Pic1 = seekorcreate.OtherPlayerInfo.ProfilePicUrl,
 						Pic2 = seekorcreate.OwnPlayerInfo.ProfilePicUrl
 					};
 					PXWAdditionalGameData gameData = (PXWAdditionalGameData) seekorcreate.AdditionalGameData;
-					urgenteventids.Add(seekorcreate.OwnPlayerInfo.garvoVoId);
+					urgenteventids.Add(seekorcreate.OwnPlayerInfo.ddNetId);
 					this.zfInstantReference<MessageManager>().RequestStartGame(false, GameType.OnlinePvP, logpostitions, seekorcreate.GameId, seekorcreate.TurnTimeInMinutes, urgenteventids, Players, gameData);
 				}
 			});
@@ -166,8 +162,8 @@ public class PXWMainMenu : MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatisti
 
 	public override void ReloadGame(IBaseGame<PXWGame, PXWPlayer, PXWStatistics> game)
 	{
-		MonoBehaviourSingleton<SoundManager>.Instance.Stop("Theme");
-		MonoBehaviourSingleton<SoundManager>.Instance.StartPlayingGameMusic();
+		zfMonoBehaviourSingleton<SoundManager>.Instance.Stop("Theme");
+		zfMonoBehaviourSingleton<SoundManager>.Instance.StartPlayingGameMusic();
 		this.zfInstantReference<LoadingBlockerManager>().HideBlock();
 		this.zfInstantReference<zfTransitionQueueManager>().Play("ToLoadingScreen", delegate ()
 		{

@@ -1,12 +1,11 @@
 using UnityEngine;
-using garvoVo.BaseLogic.Social;
-using garvoVo.Logic.PXW.MatchMaking;
-using garvoVo.BaseLogic.Profile;
-using garvoVo.BaseLogic.BaseModel;
-using garvoVo.BaseLogic.garvoVoMessaging.Signals.Contacts;
-using garvoVo.Logic.PXW.Model;
+using ddNet.BaseLogic.Social;
+using ddNet.Logic.PXW.MatchMaking;
+using ddNet.BaseLogic.Profile;
+using ddNet.BaseLogic.BaseModel;
+using ddNet.Logic.PXW.Model;
 using Promises;
-using garvoVo.Logic.PXW.AI;
+using ddNet.Logic.PXW.AI;
 
 /// <summary>
 /// Matchmaking for this game; direct invites are not handled here.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using garvoVo.Logic.PXW.AI;
+using ddNet.Logic.PXW.AI;
 using I2.Loc;
 
 public class PXWNewGameManager : NewGameManager
@@ -28,7 +28,7 @@ public class PXWNewGameManager : NewGameManager
 		GameObject playerbase = (GameObject)Instantiate(MenuPlayerPrefab);
 		// The stored profile image is used if there is one; otherwise the game prefix plus "_STD"
 		// is the default picture.
-		playerbase.GetComponent<MenuPlayer>().Init(true, false, 0, name, null, PlayerPrefs.GetString("ProfileImage", this.zfInstantReference<garvoVoIdentityManager>().GamePrefix + "_STD"));
+		playerbase.GetComponent<MenuPlayer>().Init(true, false, 0, name, null, PlayerPrefs.GetString("ProfileImage", this.zfInstantReference<ddNetIdentityManager>().GamePrefix + "_STD"));
 		playerbase.transform.SetParent(DropHandlers[0].transform);
 		DropHandlers[0].GetComponent<PlayerDropHandler>().Content = playerbase;
 		// Content is assigned before CheckContent so the handler sees the new player.
@@ -41,7 +41,7 @@ public class PXWNewGameManager : NewGameManager
 
 		// Add AI's
 		GameObject guest = (GameObject)Instantiate(MenuPlayerPrefab);
-		guest.GetComponent<MenuPlayer>().Init(true, false, 0, ScriptLocalization.Get("Guest"), null, this.zfInstantReference<garvoVoIdentityManager>().GamePrefix + "_STD");
+		guest.GetComponent<MenuPlayer>().Init(true, false, 0, ScriptLocalization.Get("Guest"), null, this.zfInstantReference<ddNetIdentityManager>().GamePrefix + "_STD");
 		guest.transform.SetParent(PlayerContainer);
 		guest.transform.localScale = new Vector3(1f, 1f, 1f);
 		guest.GetComponent<Button>().onClick.AddListener(() => { PlayerClicked(guest); });

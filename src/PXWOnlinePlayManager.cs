@@ -1,16 +1,13 @@
 using UnityEngine;
-using garvoVo.Logic.PXW.Model;
-using garvoVo.BaseLogic.Social;
-using garvoVo.BaseLogic.BaseModel;
+using ddNet.Logic.PXW.Model;
+using ddNet.BaseLogic.Social;
+using ddNet.BaseLogic.BaseModel;
 using System;
 using System.Linq;
-using garvoVo.Logic.Base.ByteEncoder;
-using garvoVo.BaseLogic.garvoVoMessaging.Signals.Games;
-using garvoVo.Logic.PXW.Controller;
-using garvoVo.BaseLogic.ApiDesignHelpers;
+using ddNet.BaseLogic.ddNetMessaging.Signals.Games;
+using ddNet.Logic.PXW.Controller;
 using I2.Loc;
-using _GarvoVoLibs;
-using _GarvoVoLibs.ByteEncoder;
+using _DDNetLibs;
 
 
 /// <summary>
@@ -60,7 +57,7 @@ public class PXWOnlinePlayManager : OnlinePlayManagerBase<PXWGame, PXWPlayer, PX
 	
 	public override void MyGamesAPICall(Guid focusid)
 	{
-		this.zfInstantReference<garvoVoIdentityManager>().RegisterOrLogin().Done(() =>
+		this.zfInstantReference<ddNetIdentityManager>().RegisterOrLogin().Done(() =>
 		{
 			// If loading stalls, Cancel restarts the whole app; the block times out after 7
 			// seconds.
@@ -68,11 +65,11 @@ public class PXWOnlinePlayManager : OnlinePlayManagerBase<PXWGame, PXWPlayer, PX
 			{
 				this.zfInstantReference<MessageManager>().RestartApp();
 			}, 7.0f);
-	        MessageManager.GameHub.MyGames(new garvoVo.BaseLogic.garvoVoMessaging.Signals.EmptySignal()).Done(signal =>
+	        MessageManager.GameHub.MyGames(new ddNet.BaseLogic.ddNetMessaging.Signals.EmptySignal()).Done(signal =>
 	        {
 				this.zfInstantReference<ServerTimeHolder>().Time = signal.ServerTime.ToUniversalTime();
 				this.zfInstantReference<AccountInformationHolder>().Id = signal.UserId;
-				Guid playerid = this.zfInstantReference<garvoVoIdentityManager>().garvoVoId;
+				Guid playerid = this.zfInstantReference<ddNetIdentityManager>().ddNetId;
 				
 				System.Collections.Generic.List<PXWGame> unended = signal.UnarchivedEndedGames;
 				// Unended games where it is the local player's turn are sorted first.

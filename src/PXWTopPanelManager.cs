@@ -44,7 +44,7 @@ public class PXWTopPanelManager : TopPanelManager
 			{
 				this.ChangeState(TopPanelManager.GameState.InMenu);
 			}
-			else if (zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games.ContainsKey(zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid) && (zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games[zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid].Data.MetaGameInfos.GameType == GameType.Online || zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games[zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid].Data.MetaGameInfos.GameType == GameType.Hotseat) && !zfMonoBehaviourSingleton<Assets.Scripts.GameScreen.MainGameScreenManager>.Instance.Reloading)
+			else if (zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games.ContainsKey(zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid) && (zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games[zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid].Data.MetaGameInfos.GameType == GameType.OnlinePvP || zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games[zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid].Data.MetaGameInfos.GameType == GameType.Hotseat) && !zfMonoBehaviourSingleton<Assets.Scripts.GameScreen.MainGameScreenManager>.Instance.Reloading)
 			{
 				// Time left is the due time in UTC minus the server clock, so the local device
 				// clock does not matter.
@@ -81,7 +81,7 @@ public class PXWTopPanelManager : TopPanelManager
 					this.SetVictoryState(false);
 				}
 			}
-			else if (zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games[zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid].Data.MetaGameInfos.GameType != GameType.Tutorial)
+			else if (zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games[zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid].Data.MetaGameInfos.GameType != GameType.TutorialGame)
 			{
 				this.timer.text = string.Empty;
 				this.SetVictoryState(false);
@@ -91,7 +91,7 @@ public class PXWTopPanelManager : TopPanelManager
 
 	public override void MatchMakerClicked()
 	{
-		MonoBehaviourSingleton<SoundManager>.Instance.Play("Click");
+		zfMonoBehaviourSingleton<SoundManager>.Instance.Play("Click");
 		zfMonoBehaviourSingleton<MatchmakingSelectManager>._.Init(false);
 	}
 

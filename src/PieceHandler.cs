@@ -1,6 +1,5 @@
 using UnityEngine;
 using ddNet.Logic.PXW.Model;
-using Assets.Scripts;
 using System;
 
 /// <summary>
@@ -87,7 +86,7 @@ public class PieceHandler : MonoBehaviour
         GetComponent<BoxCollider>().enabled = false;
         if (!zfMonoBehaviourSingleton<Assets.Scripts.GameScreen.MainGameScreenManager>.Instance.Reloading)
         {
-            MonoBehaviourSingleton<SoundManager>.Instance.Play("TilePutDown");
+            zfMonoBehaviourSingleton<SoundManager>.Instance.Play("TilePutDown");
         }
         // Three steps each take a third of GUIMovementDuration: lift 2 units, rotate, then drop to
         // local origin.
@@ -132,7 +131,7 @@ public class PieceHandler : MonoBehaviour
         GetComponent<BoxCollider>().enabled = false;
         if (!zfMonoBehaviourSingleton<Assets.Scripts.GameScreen.MainGameScreenManager>.Instance.Reloading)
         {
-            MonoBehaviourSingleton<SoundManager>.Instance.Play("TilePutDown");
+            zfMonoBehaviourSingleton<SoundManager>.Instance.Play("TilePutDown");
         }
         Go.to(transform, zfMonoBehaviourSingleton<ParameterHolder>.Instance.GUIMovementDuration / 3f, new GoTweenConfig().localPosition(new Vector3(transform.localPosition.x, transform.localPosition.y + 2f, transform.localPosition.z)).onComplete(tween =>
         {
@@ -170,7 +169,7 @@ public class PieceHandler : MonoBehaviour
         GetComponent<BoxCollider>().enabled = false;
         if (!zfMonoBehaviourSingleton<Assets.Scripts.GameScreen.MainGameScreenManager>.Instance.Reloading)
         {
-            MonoBehaviourSingleton<SoundManager>.Instance.Play("TilePutDown");
+            zfMonoBehaviourSingleton<SoundManager>.Instance.Play("TilePutDown");
         }
         Go.to(transform, zfMonoBehaviourSingleton<ParameterHolder>.Instance.GUIMovementDuration / 3f, new GoTweenConfig().localPosition(new Vector3(transform.localPosition.x, transform.localPosition.y + 2f, transform.localPosition.z)).onComplete(tween =>
         {

@@ -112,7 +112,7 @@ public class Player2DTokenDragHandler : MonoBehaviour, IBeginDragHandler, IDragH
 
     private void StartDragging()
     {
-        MonoBehaviourSingleton<SoundManager>.Instance.Play("TilePutDown");
+        zfMonoBehaviourSingleton<SoundManager>.Instance.Play("TilePutDown");
         // Raycasts are off during the drag, so the drop can reach what is underneath.
         GetComponent<CanvasGroup>().blocksRaycasts = false;
     }
@@ -126,7 +126,7 @@ public class Player2DTokenDragHandler : MonoBehaviour, IBeginDragHandler, IDragH
 
         if (DragState == DragState.TriggerDist)
         {
-            MonoBehaviourSingleton<SoundManager>.Instance.Play("ReleaseTile");
+            zfMonoBehaviourSingleton<SoundManager>.Instance.Play("ReleaseTile");
             this.transform.position = new Vector3(startXPosition, startEndYPosition, 0);
         }
         else if (Math.Abs(this.transform.position.x - ToTransform.position.x) < 0.1f)
@@ -135,7 +135,7 @@ public class Player2DTokenDragHandler : MonoBehaviour, IBeginDragHandler, IDragH
             DragState = DragState.Waiting;
             GetComponent<CanvasGroup>().blocksRaycasts = true;
             zfMonoBehaviourSingleton<MessageManager>.Instance.RequestAdvanceAndEarn(zfMonoBehaviourSingleton<GameHolder<ddNet.Logic.PXW.Model.PXWGame, ddNet.Logic.PXW.Model.PXWPlayer, ddNet.Logic.PXW.Model.PXWStatistics>>.Instance.GetCurrentGameData().Data.CurrentPlayer, zfMonoBehaviourSingleton<PXWAchievementsManager>.Instance);
-            MonoBehaviourSingleton<SoundManager>.Instance.Play("ReleaseTile");
+            zfMonoBehaviourSingleton<SoundManager>.Instance.Play("ReleaseTile");
             this.transform.position = new Vector3(startXPosition, startEndYPosition, 0);
         }
         else

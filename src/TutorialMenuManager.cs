@@ -20,8 +20,8 @@ public class TutorialMenuManager : zfMonoBehaviourSingleton<TutorialMenuManager>
 	public void StartTutorial()
 	{
 		// The menu theme is stopped before game music starts so the two do not overlap.
-		MonoBehaviourSingleton<SoundManager>.Instance.Stop("Theme");
-		MonoBehaviourSingleton<SoundManager>.Instance.StartPlayingGameMusic();
+		zfMonoBehaviourSingleton<SoundManager>.Instance.Stop("Theme");
+		zfMonoBehaviourSingleton<SoundManager>.Instance.StartPlayingGameMusic();
 		zfMonoBehaviourSingleton<zfTransitionQueueManager>.Instance.Play("ToLoadingScreen", delegate
 		{
 			zfMonoBehaviourSingleton<MessageManager>.Instance.DisplayStartTutorial();

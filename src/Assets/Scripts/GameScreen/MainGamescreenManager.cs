@@ -4,30 +4,24 @@ using System.Linq;
 using _DDNetLibs;
 using Assets._DDNetLibs.Net;
 using Assets.Scripts.AIBehaveRuntime;
-using ddNet.BaseLogic;
 using ddNet.BaseLogic.BaseModel;
 using ddNet.BaseLogic.ddNetMessaging.Signals;
 using ddNet.BaseLogic.ddNetMessaging.Signals.Chat;
 using ddNet.BaseLogic.JSONAbstraction;
 using ddNet.BaseLogic.Profile;
-using ddNet.Logic.PXW;
 using ddNet.Logic.PXW.AI;
 using ddNet.Logic.PXW.Controller;
 using ddNet.Logic.PXW.Model;
-using ddNet.Logic.PXW.Rules;
-using DG.Tweening;
 using I2.Loc;
 using Promises;
-using TouchScript;
-using TouchScript.Gestures;
 using UnityEngine;
 using UnityEngine.UI;
-using zFramework.UI;
 using Object = UnityEngine.Object;
 using Plane = UnityEngine.Plane;
 using Quaternion = UnityEngine.Quaternion;
 using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
+using GameState = TopPanelManager.GameState;
 
 namespace Assets.Scripts.GameScreen
 {
@@ -236,7 +230,7 @@ namespace Assets.Scripts.GameScreen
 			                PlayerBoardManagers[(boardnumber + 1) % 2].GetComponent<zfTransformTweener>().StartTransition("Exit");
 			                Bonus7x7Transforms[boardnumber].StartTransition("Enter");
 			                Bonus7x7Transforms[(boardnumber + 1) % 2].StartTransition("Exit");
-			                PuzzleCircleManager.instance.ClearDragging();
+			                PuzzleCircleManager.Instance.ClearDragging();
 			                PuzzleCircleManager.Instance.ClearEffects();
 			                // Speed is set to -1 here. This undoes the fast setup speed chosen
 			                // earlier in this method, which was 99 at first and then 0 or -1.

@@ -1,6 +1,5 @@
 using System;
 using Promises;
-using Assets.Scripts.Types;
 using Assets.Scripts.GameScreen;
 using ddNet.Logic.PXW.Controller;
 using ddNet.Logic.PXW.MatchMaking;
@@ -36,7 +35,7 @@ namespace Assets.Scripts.Commands.Displays
                 // until the transition reaches that point.
                 zfTransitionQueueManager.Instance.Play("ToLoadingScreen", () =>
                 {
-                    MainMenuManager.Instance.gameObject.SetActive(false);
+                    MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>.Instance.gameObject.SetActive(false);
 
                     MainGameScreenManager.Instance.gameObject.SetActive(true);
                     MainGameScreenManager.Instance.InitGameScreen(false, false, gameId).Done(() =>

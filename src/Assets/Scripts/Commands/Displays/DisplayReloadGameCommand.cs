@@ -8,7 +8,6 @@ using ddNet.Logic.PXW.MatchMaking;
 using ddNet.Logic.PXW.Model;
 using Promises;
 using Assets.Scripts.GameScreen;
-using Assets.Scripts.Types;
 using UnityEngine;
 
 namespace Assets.Scripts.Commands.Displays
@@ -130,7 +129,7 @@ namespace Assets.Scripts.Commands.Displays
                 GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.Games[game.Id].LocalPlayers.Remove(aiPlayer);
             }
 
-            MainMenuManager.Instance.gameObject.SetActive(false);
+            MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>.Instance.gameObject.SetActive(false);
 
             MainGameScreenManager.Instance.gameObject.SetActive(true);
             MainGameScreenManager.Instance.InitGameScreen(true, false, game.Id).Done(() =>
@@ -187,7 +186,7 @@ namespace Assets.Scripts.Commands.Displays
             // the AI.
             MainGameScreenManager.Instance.Reloading = true;
 
-            MainMenuManager.Instance.gameObject.SetActive(false);
+            MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>.Instance.gameObject.SetActive(false);
 
             MainGameScreenManager.Instance.gameObject.SetActive(true);
             MainGameScreenManager.Instance.InitGameScreen(true, false, game.Id).Done(() =>

@@ -38,7 +38,7 @@ namespace Assets.Scripts.Commands.Displays
 
                     GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.Games[data.GameId] = new GameData<PXWGame, PXWPlayer, PXWStatistics>
                     {
-                        Data = GameLogicController.CreateNewGame(GameType.LACAPANIINA, p1.Name, p2.Name, data.PlayerOrder[0], data.PlayerOrder[1], data.GameId, 30),
+                        Data = GameLogicController.CreateNewGame(GameType.Reloaded, p1.Name, p2.Name, data.PlayerOrder[0], data.PlayerOrder[1], data.GameId, 30),
                         IsLocal = true,
                         AiPlayers = new System.Collections.Generic.List<Guid>(),
                         LocalPlayers = new System.Collections.Generic.List<Guid>()
@@ -79,7 +79,7 @@ namespace Assets.Scripts.Commands.Displays
 
                     MainGameScreenManager.Instance.Reloading = true;
 
-                    MainMenuManager.Instance.gameObject.SetActive(false);
+                    MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>.Instance.gameObject.SetActive(false);
 
                     MainGameScreenManager.Instance.gameObject.SetActive(true);
                     MainGameScreenManager.Instance.InitGameScreen(true, false,game.Id).Done(() =>

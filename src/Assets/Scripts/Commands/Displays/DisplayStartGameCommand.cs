@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using zInventory;
 
 namespace Assets.Scripts.Commands.Displays {
     /// <summary>

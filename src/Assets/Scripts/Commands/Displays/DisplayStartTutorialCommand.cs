@@ -37,7 +37,7 @@ namespace Assets.Scripts.Commands.Displays {
                 }
 
                 GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.Games[gameid] = new GameData<PXWGame, PXWPlayer, PXWStatistics> {
-                    Data = GameLogicController.CreateNewGame(GameType.TwoPlayerLocalAIGame, name, "Hoo", p1, aip, gameid, 90000),
+                    Data = GameLogicController.CreateNewGame(GameType.TutorialGame, name, "Hoo", p1, aip, gameid, 90000),
                     IsLocal = true,
                     AiPlayers = new List<Guid>(),
                     LocalPlayers = new List<Guid>()

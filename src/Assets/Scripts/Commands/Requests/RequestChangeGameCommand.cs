@@ -1,8 +1,6 @@
 using Assets.Scripts.GameScreen;
-using Assets.Scripts.Net;
 using ddNet.BaseLogic.ddNetMessaging.Signals.Games;
 using ddNet.Logic.PXW.Controller;
-using ddNet.Logic.PXW.Messages.Types;
 using ddNet.Logic.PXW.Model;
 using Promises;
 using System;

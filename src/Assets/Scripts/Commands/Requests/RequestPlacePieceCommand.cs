@@ -17,7 +17,7 @@ namespace Assets.Scripts.Commands.Requests
         /// </summary>
         public RequestPlacePieceCommand(Guid playerId, int pieceId, int orientation, bool flipped, Coordinate startCoordinate)
         {
-            signal = new PlacePieceSignal {GameId = GameHolder.Instance.CurrentGameGuid};
+            signal = new PlacePieceSignal {GameId = GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.CurrentGameGuid};
             signal.PlayerId = playerId;
             signal.PieceId = pieceId;
             signal.Orientation = orientation;
@@ -34,11 +34,11 @@ namespace Assets.Scripts.Commands.Requests
             {
                 // An empty current game id resolves the promise here, but execution still
                 // continues below.
-                if (GameHolder.Instance.CurrentGameGuid == Guid.Empty)
+                if (GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.CurrentGameGuid == Guid.Empty)
                 {
                     def.Resolve();
                 }
-                if (!GameHolder.Instance.GetCurrentGameData().IsLocal)
+                if (!GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData().IsLocal)
                 {
                     // Online games resolve or reject only when the hub call finishes; local games
                     // resolve at once.

@@ -22,7 +22,7 @@ namespace Assets.Scripts.Commands.Requests
             {
                 // Indexing Games throws for an unknown id, and the catch below turns that into a
                 // rejected promise.
-                if (!GameHolder.Instance.Games[gameId].IsLocal)
+                if (!GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.Games[gameId].IsLocal)
                 {
                     // Online and local games take the same display path here.
                     MessageManager.Instance.DisplayReadyToPlay(gameId);

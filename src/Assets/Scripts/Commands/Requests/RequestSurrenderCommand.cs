@@ -30,14 +30,14 @@ namespace Assets.Scripts.Commands.Requests
             var def = new Promises.Deferred<Exception>();
             try
             {
-                if (!GameHolder.Instance.Games[gameId].IsLocal)
+                if (!GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.Games[gameId].IsLocal)
                 {
                     // Removal from Games and archiving run only after the hub confirms the
                     // surrender.
                     MessageManager.GameHub.SurrenderGame(signal)
                         .Done(() =>
                         {
-                            GameHolder.Instance.Games.Remove(signal.Guid);
+                            GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.Games.Remove(signal.Guid);
                             MessageManager.GameHub.ArchiveGame(signal);
                         });
                     // Resolves without waiting for the hub call, so callers must not assume the

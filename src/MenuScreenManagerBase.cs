@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using ddNet.BaseLogic.BaseModel;
+using ddNet.BaseLogic.ddNetApiCommands.Replys;
+using ddNet.BaseLogic.Social;
+using ddNet.Logic.Base.ddNetMessaging;
+using Promises;
+using UnityEngine;
+
+/// <summary>
+/// The main menu: shown once the intro (or a game) hands over through FullyLoaded, whose set-up runs
+/// the game's own checks; it opens the lobby and the running games and starts local games.
+/// </summary>
+public abstract class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMonoBehaviourSingleton<MenuScreenManagerBase<TGame, TPlayer, TStatistics>>
+    where TGame : IBaseGame<TGame, TPlayer, TStatistics>
+{
+    public GameObject MainScreen;
+    public GameObject NewGameScreen;
+    public GameObject RunningScreen;
+    public Transform NotificationsContent;
+    public GameObject NotificationPrefab;
+
+    /// <summary>Testing aids: every local seat is played by the AI; a match-made game starts by itself.</summary>
+    public bool AutoAI;
+    public bool AutoMatchMake;
+
+    public int LocalTurnTimeInMinutes = 90000;
+
+    protected abstract void SetAutoAI();
+    protected abstract void AdditionalSetup();
+    protected abstract void CustomGameHandling(GameObject messageobj, ChatThreadMessage message, bool showbuttons);
+    protected abstract void EndGameHandling(GameObject messageobj, ChatThreadMessage message, bool showbuttons);
+    protected abstract void SetSelectedAI(int playernumber, int chosenAI);
+    public abstract Promise<GuidApiReply> StartCustomGameAPICall(MenuPlayer[] players);
+    protected abstract void WaitForOtherPlayer(ddNetMessageBase reply);
+    public abstract void ReloadGame(IBaseGame<TGame, TPlayer, TStatistics> game);
+    public abstract void InitializeTutorial();
+
+    /// <summary>Shows the menu and sets it up; showMainMenu opens its main screen.</summary>
+    public void FullyLoaded(bool showMainMenu)
+    {
+        gameObject.SetActive(true);
+        TopPanelManager.Instance.ChangeState(TopPanelManager.GameState.InMenu);
+        if (showMainMenu)
+        {
+            ShowScreen(MainScreen);
+        }
+        if (AutoAI)
+        {
+            SetAutoAI();
+        }
+        AdditionalSetup();
+        InitializeTutorial();
+    }
+
+    public void MainMenuClicked()
+    {
+        ShowScreen(MainScreen);
+    }
+
+    /// <summary>Opens the lobby for a game on this device.</summary>
+    public void LocalGameClicked()
+    {
+        ShowScreen(NewGameScreen);
+        NewGameManager.Instance.InitLocalGame();
+    }
+
+    /// <summary>Opens the list of running games, loaded from the server.</summary>
+    public void RunningClicked()
+    {
+        ShowScreen(RunningScreen);
+        OnlinePlayManagerBase<TGame, TPlayer, TStatistics>.Instance.MyGamesAPICall(Guid.Empty);
+    }
+
+    /// <summary>
+    /// Starts a game on this device between the seated players (seat 0 is player one): with a
+    /// computer opponent seated it is an AI game, with two people a hot-seat game.
+    /// </summary>
+    public void StartLocalGame(MenuPlayer[] players)
+    {
+        Guid[] ids = { Guid.NewGuid(), Guid.NewGuid() };
+        List<Guid> aiPlayers = new List<Guid>();
+        List<Guid> localPlayers = new List<Guid>();
+        for (int seat = 0; seat < 2; seat++)
+        {
+            if (players[seat].IsAI)
+            {
+                SetSelectedAI(seat, players[seat].AIIndex);
+                aiPlayers.Add(ids[seat]);
+            }
+            else
+            {
+                localPlayers.Add(ids[seat]);
+            }
+        }
+        TwoPlayerGameParameters parameters = new TwoPlayerGameParameters
+        {
+            Id1 = ids[0],
+            Name1 = players[0].Name,
+            Pic1 = players[0].ImageName,
+            Id2 = ids[1],
+            Name2 = players[1].Name,
+            Pic2 = players[1].ImageName
+        };
+        GameType type = aiPlayers.Count > 0 ? GameType.AI : GameType.Hotseat;
+        MessageManager.Instance.RequestStartGame(true, type, aiPlayers, Guid.NewGuid(), LocalTurnTimeInMinutes, localPlayers, parameters, null);
+    }
+
+    /// <summary>Asks the server for a game with the invited players, then shows the running games.</summary>
+    public void StartCustomGame(MenuPlayer[] players)
+    {
+        StartCustomGameAPICall(players).Done(reply => RunningClicked()).Fail(reply =>
+        {
+            LoadingBlockerManager.Instance.ShowBlock("An error occured", "Ok", () => LoadingBlockerManager.Instance.HideBlock());
+        });
+    }
+
+    /// <summary>A game made by matchmaking has been created on the server.</summary>
+    public void MatchMakedGameCreated(ddNetMessageBase message)
+    {
+        WaitForOtherPlayer(message);
+    }
+
+    /// <summary>Adds a notice of a game invitation or of a game's end to the menu.</summary>
+    public void AddNotification(ChatThreadMessage message, bool endOfGame, bool showbuttons)
+    {
+        GameObject notification = Instantiate(NotificationPrefab, NotificationsContent);
+        if (endOfGame)
+        {
+            EndGameHandling(notification, message, showbuttons);
+        }
+        else
+        {
+            CustomGameHandling(notification, message, showbuttons);
+        }
+    }
+
+    private void ShowScreen(GameObject screen)
+    {
+        MainScreen.SetActive(screen == MainScreen);
+        NewGameScreen.SetActive(screen == NewGameScreen);
+        RunningScreen.SetActive(screen == RunningScreen);
+    }
+}

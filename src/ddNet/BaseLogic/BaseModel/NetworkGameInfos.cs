@@ -1,0 +1,7 @@
+namespace ddNet.BaseLogic.BaseModel
+{
+    public class NetworkGameInfos
+    {
+        public IAdditionalGameData AdditionalGameData { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ddNet.BaseLogic.ddNetMessaging.Signals.Social
+{
+    /// <summary>
+    /// The answer to a friend request, sent to the server.
+    /// </summary>
+    public class AnswerFriendRequestSignal
+    {
+    }
+}

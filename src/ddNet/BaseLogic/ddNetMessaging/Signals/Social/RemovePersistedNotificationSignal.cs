@@ -1,0 +1,9 @@
+namespace ddNet.BaseLogic.ddNetMessaging.Signals.Social
+{
+    /// <summary>
+    /// Names a stored notification to remove.
+    /// </summary>
+    public class RemovePersistedNotificationSignal
+    {
+    }
+}

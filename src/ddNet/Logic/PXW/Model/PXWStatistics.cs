@@ -1,0 +1,8 @@
+using ddNet.BaseLogic.BaseModel;
+
+namespace ddNet.Logic.PXW.Model
+{
+    public class PXWStatistics : BaseStatistics
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Unified IO's File: writes text files under the host's data folder (see Storage).
+namespace UnifiedIO
+{
+    public static class File
+    {
+        public static void WriteText(string path, string content)
+        {
+            System.IO.File.WriteAllText(Storage.FullPath(path), content);
+        }
+    }
+}

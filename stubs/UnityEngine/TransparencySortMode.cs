@@ -1,0 +1,10 @@
+// Stand-in for Unity's TransparencySortMode.
+namespace UnityEngine
+{
+    public enum TransparencySortMode
+    {
+        Default,
+        Perspective,
+        Orthographic
+    }
+}
