@@ -18,13 +18,13 @@ public static class Commands
 
     public static float Settle = 3f;
 
-    /// <summary>Runs one command line, writing what it prints to output. False once the application has quit.</summary>
-    public static bool Run(string line, TextWriter output)
+    /// <summary>Runs one command line, writing what it prints to output (Host.QuitRequested tells whether it quit).</summary>
+    public static void Run(string line, TextWriter output)
     {
         string[] words = Split(line);
-        if (words.Length == 0 || words[0].StartsWith("#"))
+        if (words.Length == 0)
         {
-            return !Host.QuitRequested;
+            return;
         }
         string[] args = words.Skip(1).ToArray();
         switch (words[0])
@@ -36,22 +36,21 @@ public static class Commands
                 Click(Find(args[0]), output);
                 break;
             case "drag":
-                Drag(Find(args[0]), Number(args[1]), Number(args[2]), args.Length > 4 && args[3] == "onto" ? Find(args[4]) : null);
+                Drag(Find(args[0]), Number(args[1]), Number(args[2]), args.Length > 4 && args[3] == "onto" ? Find(args[4]) : null, output);
                 break;
             case "wait":
                 Host.Run(Number(args[0]), FrameTime);
-                return !Host.QuitRequested;
+                return;
             case "show":
                 Show(Find(args[0]), output);
-                return !Host.QuitRequested;
+                return;
             case "quit":
                 Application.Quit();
-                return false;
+                return;
             default:
                 throw new ArgumentException("Unknown command: " + words[0]);
         }
         Host.Run(Settle, FrameTime);
-        return !Host.QuitRequested;
     }
 
     /// <summary>Splits on spaces; "double quotes" keep spaces inside one word.</summary>
@@ -69,12 +68,7 @@ public static class Commands
 
     public static GameObject Find(string name)
     {
-        GameObject found = Host.Find(name);
-        if (found == null)
-        {
-            throw new ArgumentException("No object named " + name);
-        }
-        return found;
+        return Host.Find(name) ?? throw new ArgumentException("No object named " + name);
     }
 
     /// <summary>Invokes Type.Method on the scene object having that component, as a button's onClick does.</summary>
@@ -84,27 +78,11 @@ public static class Commands
         string typeName = target.Substring(0, dot);
         string methodName = target.Substring(dot + 1);
         MonoBehaviour component = Host.Roots.SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>(true))
-            .FirstOrDefault(c => IsNamed(c.GetType(), typeName));
-        if (component == null)
-        {
-            throw new ArgumentException("No component " + typeName);
-        }
-        MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
-        if (method == null)
-        {
-            throw new ArgumentException("No public method " + methodName + " with " + args.Length + " arguments on " + typeName);
-        }
+            .FirstOrDefault(c => IsNamed(c.GetType(), typeName)) ?? throw new ArgumentException("No component " + typeName);
+        MethodInfo method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length)
+            ?? throw new ArgumentException("No public method " + methodName + " with " + args.Length + " arguments on " + typeName);
         object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-        object result;
-        try
-        {
-            result = method.Invoke(component, values);
-        }
-        catch (TargetInvocationException exception)
-        {
-            throw exception.InnerException;
-        }
+        object result = method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, values, null);
         if (result is IEnumerator)
         {
             component.StartCoroutine((IEnumerator)result);
@@ -148,80 +126,70 @@ public static class Commands
 
     private static PointerEventData Pointer(GameObject over)
     {
-        return new PointerEventData
-        {
-            position = Input.mousePosition,
-            pointerEnter = over,
-            pointerCurrentRaycast = new RaycastResult { gameObject = over }
-        };
+        return new PointerEventData { pointerEnter = over, pointerCurrentRaycast = new RaycastResult { gameObject = over } };
     }
 
-    /// <summary>The object itself or its nearest ancestor having a T handler, as Unity's event system picks it.</summary>
-    private static GameObject Handler<T>(GameObject gameObject)
+    /// <summary>The active, enabled T handlers of the object or, if it has none, of its nearest ancestor having some,
+    /// as Unity's event system picks them.</summary>
+    private static T[] Handlers<T>(GameObject gameObject)
     {
         for (Transform t = gameObject == null ? null : gameObject.transform; t != null; t = t.parent)
         {
-            if (t.GetComponents<T>().Any(h => ((Behaviour)(object)h).isActiveAndEnabled))
+            T[] handlers = t.gameObject.GetComponents<T>().Where(h => ((Behaviour)(object)h).isActiveAndEnabled).ToArray();
+            if (handlers.Length > 0)
             {
-                return t.gameObject;
+                return handlers;
             }
         }
-        return null;
-    }
-
-    private static void Send<T>(GameObject target, Action<T> handle)
-    {
-        foreach (T handler in target.GetComponents<T>())
-        {
-            handle(handler);
-        }
+        return new T[0];
     }
 
     /// <summary>A pointer click on an active object: its (or its parent's) IPointerClickHandler components.</summary>
     public static void Click(GameObject gameObject, TextWriter output)
     {
-        GameObject target = gameObject.activeInHierarchy ? Handler<IPointerClickHandler>(gameObject) : null;
-        if (target == null)
+        IPointerClickHandler[] handlers = Handlers<IPointerClickHandler>(gameObject);
+        if (handlers.Length == 0)
         {
             output.WriteLine(gameObject.name + " cannot be clicked");
             return;
         }
         Input.mousePosition = gameObject.transform.position;
-        PointerEventData data = Pointer(gameObject);
-        Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+        foreach (IPointerClickHandler handler in handlers)
+        {
+            handler.OnPointerClick(Pointer(gameObject));
+        }
     }
 
     /// <summary>Begins a drag on the object, moves the pointer by (dx, dy) in ten steps, a frame each, with the
-    /// 'onto' object under the pointer, drops it there (IDropHandler) and ends the drag.</summary>
-    public static void Drag(GameObject gameObject, float dx, float dy, GameObject onto)
+    /// 'onto' object under the pointer (the raycast's hit), and ends the drag there.</summary>
+    public static void Drag(GameObject gameObject, float dx, float dy, GameObject onto, TextWriter output)
     {
-        GameObject target = Handler<IBeginDragHandler>(gameObject) ?? Handler<IDragHandler>(gameObject);
-        if (target == null || !gameObject.activeInHierarchy)
+        IDragHandler[] handlers = Handlers<IDragHandler>(gameObject);
+        if (handlers.Length == 0)
         {
-            throw new ArgumentException(gameObject.name + " cannot be dragged");
+            output.WriteLine(gameObject.name + " cannot be dragged");
+            return;
         }
+        GameObject dragged = ((Component)handlers[0]).gameObject;
         Vector3 start = gameObject.transform.position;
         Input.mousePosition = start;
-        PointerEventData data = Pointer(gameObject);
-        data.pointerDrag = target;
-        Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
-        const int steps = 10;
-        for (int i = 1; i <= steps; i++)
+        foreach (IBeginDragHandler handler in dragged.GetComponents<IBeginDragHandler>())
+        {
+            handler.OnBeginDrag(Pointer(gameObject));
+        }
+        for (int i = 1; i <= 10; i++)
         {
             Host.Step(FrameTime);
-            Vector3 previous = Input.mousePosition;
-            Input.mousePosition = start + new Vector3(dx, dy, 0f) * ((float)i / steps);
-            data = Pointer(onto);
-            data.pointerDrag = target;
-            data.delta = Input.mousePosition - previous;
-            Send<IDragHandler>(target, h => h.OnDrag(data));
+            Input.mousePosition = start + new Vector3(dx, dy, 0f) * (i / 10f);
+            foreach (IDragHandler handler in handlers)
+            {
+                handler.OnDrag(Pointer(onto));
+            }
         }
-        GameObject dropTarget = Handler<IDropHandler>(onto);
-        if (dropTarget != null)
+        foreach (IEndDragHandler handler in dragged.GetComponents<IEndDragHandler>())
         {
-            Send<IDropHandler>(dropTarget, h => h.OnDrop(data));
+            handler.OnEndDrag(Pointer(onto));
         }
-        Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
     }
 
     /// <summary>Prints the non-empty texts of the active Text components under the object, one a line.</summary>

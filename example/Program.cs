@@ -3,8 +3,9 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The start: builds the game's scene, then runs typed commands from a script file or standard input.
-/// Usage: dotnet run --project example [--server replies.json] [--data folder] [--settle seconds] [script]
+/// The start: builds the game's scene, lets the intro load, then runs typed commands (one a line) from a script
+/// file or standard input. Usage: dotnet run --project example [--server replies.json] [--data folder]
+/// [--settle seconds] [script]
 /// </summary>
 public static class Program
 {
@@ -32,20 +33,19 @@ public static class Program
             }
         }
         TextReader input = script == null ? Console.In : new StreamReader(script);
-        bool echo = script != null || Console.IsInputRedirected;
         Scene.Build(server, data);
         Host.Run(Commands.Settle, Commands.FrameTime);
+        Console.WriteLine("Intro shown, playing: " + string.Join(", ", SoundManager.Instance.Playing.Keys));
         string line;
-        bool running = !Host.QuitRequested;
-        while (running && (line = input.ReadLine()) != null)
+        while (!Host.QuitRequested && (line = input.ReadLine()) != null)
         {
-            if (echo && line.Trim().Length > 0)
+            if (script != null || Console.IsInputRedirected)
             {
-                Console.WriteLine("> " + line.Trim());
+                Console.WriteLine("> " + line);
             }
             try
             {
-                running = Commands.Run(line, Console.Out);
+                Commands.Run(line, Console.Out);
             }
             catch (Exception exception)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -42,9 +41,9 @@ public static class Scene
         { "CenterTimelineManager.buttons", new[] { "Animator" } },
         { "CenterTimelineManager.Piece7X7", new[] { "InOutToggler" } },
         { "GameChatManager.ChatButton", new[] { "Animator" } },
+        { "HUDPlayer.Minimap", new[] { "Pieces:" } },
         { "MainGameScreenManager.PlaceEffect", new[] { "PlaygroundParticlesC" } },
         { "NewGameManager.MenuPlayerPrefab", new[] { "MenuPlayer", "PlayerDragHandler", "Button" } },
-        { "NewGameManager.DropHandlers", new[] { "PlayerDropHandler" } },
         { "MenuScreenManagerBase.NotificationPrefab", new[] { "PXWGameInviteNotification", "PXWGameEndGameNotification" } },
         { "OnlinePlayManagerBase.RunningGamePrefab", new[] { "PXWRunningGame" } },
         { "ProfileManagerBase.ReplayPrefab", new[] { "PXWReplay" } },
@@ -76,7 +75,7 @@ public static class Scene
         prefabs.SetActive(false);
         Blank(scene, "Main Camera").AddComponent<Camera>();
         List<Type> types = typeof(PXWMainMenu).Assembly.GetTypes()
-            .Where(t => !t.IsAbstract && !t.IsGenericType && IsSingleton(t)).ToList();
+            .Where(t => !t.IsAbstract && !t.IsGenericType && IsSingleton(t.BaseType)).ToList();
         types.RemoveAll(t => types.Any(other => other != t && t.IsAssignableFrom(other)));
         foreach (Type type in types.OrderBy(t => t.Name).Concat(Extras))
         {
@@ -107,14 +106,7 @@ public static class Scene
 
     private static bool IsSingleton(Type type)
     {
-        for (Type t = type.BaseType; t != null; t = t.BaseType)
-        {
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(zfMonoBehaviourSingleton<>))
-            {
-                return true;
-            }
-        }
-        return false;
+        return type != null && ((type.IsGenericType && type.GetGenericTypeDefinition() == typeof(zfMonoBehaviourSingleton<>)) || IsSingleton(type.BaseType));
     }
 
     private static Type TypeNamed(string name)
@@ -172,9 +164,7 @@ public static class Scene
         }
         if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
         {
-            UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type, true);
-            asset.name = name;
-            return asset;
+            return Activator.CreateInstance(type, true);
         }
         bool prefab = name.Contains("Prefab") || name == "PlaceEffect";
         GameObject placeholder = Blank(prefab ? prefabs : owner.gameObject, name);

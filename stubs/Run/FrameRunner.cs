@@ -24,9 +24,18 @@ internal class FrameRunner : MonoBehaviour
         // Steps added while these run start on the next frame.
         foreach (Func<float, bool> step in steps.ToArray())
         {
-            if (step(Time.deltaTime))
+            // A step that throws is dropped, as Unity drops a callback that fails.
+            bool done = true;
+            try
             {
-                steps.Remove(step);
+                done = step(Time.deltaTime);
+            }
+            finally
+            {
+                if (done)
+                {
+                    steps.Remove(step);
+                }
             }
         }
     }

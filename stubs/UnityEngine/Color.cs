@@ -39,10 +39,5 @@ namespace UnityEngine
         {
             get { return new Color(0f, 1f, 1f); }
         }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-        }
     }
 }

@@ -1,18 +1,16 @@
-// Stand-in for Unity's Coroutine: an IEnumerator stepped over frames. yield return null waits one frame,
-// WaitForSeconds waits frame time, a nested IEnumerator runs to its end first, a Coroutine is waited for.
+// Stand-in for Unity's Coroutine: an IEnumerator stepped by the host's frames. yield return null (or any other
+// value) waits one frame; a yielded IEnumerator runs to its end first.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal bool finished;
         private readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
-        private float resumeTime;
-        private Coroutine awaited;
         private int lastFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -21,17 +19,16 @@ namespace UnityEngine
             routines.Push(routine);
         }
 
-        /// <summary>Whether the frame loop should resume it now (not already stepped this frame, its wait over).</summary>
+        /// <summary>Whether the frame loop should resume it now (it has not run yet in this frame).</summary>
         internal bool Ready
         {
-            get { return lastFrame != Time.frameCount && Time.time >= resumeTime && (awaited == null || awaited.finished); }
+            get { return lastFrame != Time.frameCount; }
         }
 
         /// <summary>Runs the routine up to its next yield.</summary>
         internal void Advance()
         {
             lastFrame = Time.frameCount;
-            awaited = null;
             while (!finished)
             {
                 IEnumerator top = routines.Peek();
@@ -51,20 +48,15 @@ namespace UnityEngine
                 {
                     routines.Pop();
                     finished = routines.Count == 0;
-                    continue;
                 }
-                object current = top.Current;
-                if (current is IEnumerator)
+                else if (top.Current is IEnumerator)
                 {
-                    routines.Push((IEnumerator)current);
-                    continue;
+                    routines.Push((IEnumerator)top.Current);
                 }
-                if (current is WaitForSeconds)
+                else
                 {
-                    resumeTime = Time.time + ((WaitForSeconds)current).seconds;
+                    return;
                 }
-                awaited = current as Coroutine;
-                return;
             }
         }
     }

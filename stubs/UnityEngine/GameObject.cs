@@ -9,10 +9,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         /// <summary>Creates the object at the scene's root, with a (Rect)Transform as its first component.</summary>
         public GameObject(string name)
         {
@@ -102,12 +98,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
+            T[] found = GetComponentsInChildren<T>(false);
             return found.Length > 0 ? found[0] : default(T);
         }
 

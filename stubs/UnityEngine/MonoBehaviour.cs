@@ -18,21 +18,5 @@ namespace UnityEngine
             coroutine.Advance();
             return coroutine;
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            routine.finished = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine coroutine in Host.coroutines)
-            {
-                if (coroutine.owner == this)
-                {
-                    coroutine.finished = true;
-                }
-            }
-        }
     }
 }

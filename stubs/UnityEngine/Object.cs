@@ -73,12 +73,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Instantiate(original, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
+            return (T)Instantiate((Object)original, parent, false);
         }
 
         /// <summary>
@@ -142,7 +137,7 @@ namespace UnityEngine
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
-                    if (serialized && !field.IsInitOnly && !field.IsNotSerialized && Serializable(field.FieldType))
+                    if (serialized && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false) && Serializable(field.FieldType))
                     {
                         field.SetValue(target, CopyValue(field.GetValue(source), map));
                     }
@@ -163,7 +158,7 @@ namespace UnityEngine
                 return type.GetGenericTypeDefinition() == typeof(List<>) && Serializable(type.GetGenericArguments()[0]);
             }
             return type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
-                || (type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type));
+                || (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type));
         }
 
         private static object CopyValue(object value, Dictionary<Object, Object> map)
@@ -215,8 +210,7 @@ namespace UnityEngine
                 {
                     Host.Deactivate(gameObject);
                 }
-                gameObject.transform.SetParent(null, false);
-                Host.roots.Remove(gameObject);
+                gameObject.transform.Detach();
                 Host.MarkDestroyed(gameObject);
             }
             else if (target is Component && !(target is Transform))

@@ -52,10 +52,5 @@ namespace UnityEngine
             }
             return angle >= 359.9999f ? 0f : angle;
         }
-
-        public override string ToString()
-        {
-            return "Euler" + eulerAngles;
-        }
     }
 }

@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return parentTransform == null ? localRotation : Quaternion.Euler(parentTransform.eulerAngles + localEulerAngles); }
+            get { return parentTransform == null ? localRotation : Quaternion.Euler(parentTransform.eulerAngles + localRotation.eulerAngles); }
             set { localRotation = parentTransform == null ? value : Quaternion.Euler(value.eulerAngles - parentTransform.eulerAngles); }
         }
 
@@ -40,12 +40,6 @@ namespace UnityEngine
         {
             get { return rotation.eulerAngles; }
             set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
         }
 
         public Transform GetChild(int index)
@@ -71,14 +65,7 @@ namespace UnityEngine
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
             bool wasActive = gameObject.activeInHierarchy;
-            if (parentTransform != null)
-            {
-                parentTransform.children.Remove(this);
-            }
-            else
-            {
-                Host.roots.Remove(gameObject);
-            }
+            Detach();
             parentTransform = newParent;
             if (newParent != null)
             {
@@ -94,6 +81,20 @@ namespace UnityEngine
                 rotation = worldRotation;
             }
             Host.ActiveChanged(gameObject, wasActive);
+        }
+
+        /// <summary>Takes this transform out of its parent's children (or the scene's roots).</summary>
+        internal void Detach()
+        {
+            if (parentTransform != null)
+            {
+                parentTransform.children.Remove(this);
+            }
+            else
+            {
+                Host.roots.Remove(gameObject);
+            }
+            parentTransform = null;
         }
 
         public IEnumerator GetEnumerator()

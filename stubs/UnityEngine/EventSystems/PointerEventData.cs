@@ -1,12 +1,9 @@
-// Stand-in for Unity's PointerEventData: where the pointer is, how far it moved, and the objects it concerns.
+// Stand-in for Unity's PointerEventData: the objects under the pointer (what the raycast hit, what it entered).
 namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
-        public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public GameObject pointerEnter { get; set; }
-        public GameObject pointerDrag { get; set; }
     }
 }
