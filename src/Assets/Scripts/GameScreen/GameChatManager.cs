@@ -19,17 +19,12 @@ namespace Assets.Scripts.GameScreen
         /// <summary>How far a line is moved to its side.</summary>
         public float SideOffset = 100f;
 
-        private string localPlayerName;
-        private Guid gameId;
-        private Guid localPlayerId;
         private int localSide;
 
+        /// <summary>The chat of a game whose local player sits on localSide (0 or 1).</summary>
         public void Setup(string localPlayerName, Guid gameId, int localSide, bool chatEnabled, Guid localPlayerId)
         {
-            this.localPlayerName = localPlayerName;
-            this.gameId = gameId;
             this.localSide = localSide;
-            this.localPlayerId = localPlayerId;
             ChatButton.SetActive(chatEnabled);
         }
 

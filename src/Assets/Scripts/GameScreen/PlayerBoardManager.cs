@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Assets.Scripts.GameScreen
 {
     /// <summary>
-    /// One player's 9x9 board: its cells (a BoardPieceCollider each, on layer "Board", made on first use), the buttons
+    /// One player's 9x9 board: its cells (a BoardPieceCollider each, on layer "Board", named after the board), the buttons
     /// that turn, flip and place the piece being placed, the place where a bought or leather piece waits to be placed,
     /// and the place of the 7x7 bonus.
     /// </summary>
@@ -32,6 +32,14 @@ namespace Assets.Scripts.GameScreen
                     BuildCells();
                 }
                 return coordinates;
+            }
+        }
+
+        private void Awake()
+        {
+            if (coordinates == null)
+            {
+                BuildCells();
             }
         }
 
