@@ -130,9 +130,16 @@ public static class Commands
     }
 
     /// <summary>The active, enabled T handlers of the object or, if it has none, of its nearest ancestor having some,
-    /// as Unity's event system picks them.</summary>
+    /// as Unity's event system picks them; none under a panel that has exited the screen.</summary>
     private static T[] Handlers<T>(GameObject gameObject)
     {
+        for (Transform t = gameObject == null ? null : gameObject.transform; t != null; t = t.parent)
+        {
+            if (t.GetComponent<zfUGUITweener>()?.CurrentTransition == "Exit")
+            {
+                return new T[0];
+            }
+        }
         for (Transform t = gameObject == null ? null : gameObject.transform; t != null; t = t.parent)
         {
             T[] handlers = t.gameObject.GetComponents<T>().Where(h => ((Behaviour)(object)h).isActiveAndEnabled).ToArray();
@@ -192,7 +199,8 @@ public static class Commands
         }
     }
 
-    /// <summary>Prints the non-empty texts of the active Text components under the object, one a line.</summary>
+    /// <summary>Prints whether the object is active (and its last transition), then the non-empty texts of the active
+    /// Text components under it, one a line.</summary>
     public static void Show(GameObject gameObject, TextWriter output)
     {
         if (!gameObject.activeInHierarchy)
@@ -200,6 +208,8 @@ public static class Commands
             output.WriteLine(gameObject.name + " is hidden");
             return;
         }
+        zfUGUITweener tweener = gameObject.GetComponent<zfUGUITweener>();
+        output.WriteLine(gameObject.name + " is active" + (tweener != null && tweener.CurrentTransition != null ? ", transition " + tweener.CurrentTransition : ""));
         foreach (Text text in gameObject.GetComponentsInChildren<Text>())
         {
             if (!string.IsNullOrEmpty(text.text))

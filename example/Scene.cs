@@ -43,11 +43,12 @@ public static class Scene
         { "GameChatManager.ChatButton", new[] { "Animator" } },
         { "HUDPlayer.Minimap", new[] { "Pieces:" } },
         { "MainGameScreenManager.PlaceEffect", new[] { "PlaygroundParticlesC" } },
-        { "NewGameManager.MenuPlayerPrefab", new[] { "MenuPlayer", "PlayerDragHandler", "Button" } },
+        { "NewGameManager.MenuPlayerPrefab", new[] { "MenuPlayer", "PlayerDragHandler", "DragTriggerDir=Horizontal", "Button" } },
         { "MenuScreenManagerBase.NotificationPrefab", new[] { "PXWGameInviteNotification", "PXWGameEndGameNotification" } },
         { "OnlinePlayManagerBase.RunningGamePrefab", new[] { "PXWRunningGame" } },
         { "ProfileManagerBase.ReplayPrefab", new[] { "PXWReplay" } },
         { "RankingManager.EntryPrefab", new[] { "Text" } },
+        { "AdvanceInteractionManager.tokenDragHandler", new[] { "Player2DTokenDragHandler", "DragTriggerDir=Horizontal", "CanvasGroup" } },
         { "PlayerBoardManager.PlaceButton", new[] { "ManipulationButton", "buttonType=Place" } },
         { "PlayerBoardManager.manipulationButtons", new[] { "Left:ManipulationButton", "buttonType=Left",
             "Flip:ManipulationButton", "buttonType=Flip", "Right:ManipulationButton", "buttonType=Right" } },
@@ -85,6 +86,8 @@ public static class Scene
         {
             Fill(manager, 0);
         }
+        // The time token lies on the advance panel, which its tweener moves in and out.
+        Host.Find("AdvanceInteractionManager/tokenDragHandler").transform.SetParent(Host.Find("AdvanceInteractionManager/tweener").transform, false);
         PrefabHolder holder = managers.OfType<PrefabHolder>().First();
         foreach (int id in Enumerable.Range(1, 33).Concat(Enumerable.Range(1000, 5)))
         {

@@ -223,6 +223,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IPXWEven
         {
             Debug.LogWarning("Piece " + pieceId + " cannot be bought now.");
             // The piece goes back into the circle and, for a local player, can be dragged again.
+            PuzzlePieceDragHandler.draggedObject = null;
             PuzzleCircleManager.Instance.CheckAllPriceTags(game.Data.PiecesLeft);
             if (game.LocalPlayers.Contains(playerId) && playerId == game.Data.CurrentPlayer)
             {
