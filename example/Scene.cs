@@ -44,7 +44,6 @@ public static class Scene
         { "HUDPlayer.Minimap", new[] { "Pieces:" } },
         { "MainGameScreenManager.PlaceEffect", new[] { "PlaygroundParticlesC" } },
         { "NewGameManager.MenuPlayerPrefab", new[] { "MenuPlayer", "PlayerDragHandler", "DragTriggerDir=Horizontal", "Button" } },
-        { "MenuScreenManagerBase.NotificationPrefab", new[] { "PXWGameInviteNotification", "PXWGameEndGameNotification" } },
         { "OnlinePlayManagerBase.RunningGamePrefab", new[] { "PXWRunningGame" } },
         { "ProfileManagerBase.ReplayPrefab", new[] { "PXWReplay" } },
         { "RankingManager.EntryPrefab", new[] { "Text" } },

@@ -10,7 +10,6 @@ public class MenuPlayer : MonoBehaviour
     public Text NameText;
     public RawImage Picture;
 
-    public bool IsLocal;
     public bool IsAI;
     /// <summary>The computer opponent's index in the AI holder (0 easy, 1 medium, 2 hard).</summary>
     public int AIIndex;
@@ -20,7 +19,6 @@ public class MenuPlayer : MonoBehaviour
 
     public void Init(bool isLocal, bool isAI, int aiIndex, string name, FriendInfo friendInfo, string imageName)
     {
-        IsLocal = isLocal;
         IsAI = isAI;
         AIIndex = aiIndex;
         Name = name;

@@ -17,8 +17,6 @@ public abstract class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMon
     public GameObject MainScreen;
     public GameObject NewGameScreen;
     public GameObject RunningScreen;
-    public Transform NotificationsContent;
-    public GameObject NotificationPrefab;
 
     /// <summary>Testing aids: every local seat is played by the AI; a match-made game starts by itself.</summary>
     public bool AutoAI;
@@ -106,33 +104,10 @@ public abstract class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMon
         MessageManager.Instance.RequestStartGame(true, type, aiPlayers, Guid.NewGuid(), LocalTurnTimeInMinutes, localPlayers, parameters, null);
     }
 
-    /// <summary>Asks the server for a game with the invited players, then shows the running games.</summary>
-    public void StartCustomGame(MenuPlayer[] players)
-    {
-        StartCustomGameAPICall(players).Done(reply => RunningClicked()).Fail(reply =>
-        {
-            LoadingBlockerManager.Instance.ShowBlock("An error occured", "Ok", () => LoadingBlockerManager.Instance.HideBlock());
-        });
-    }
-
     /// <summary>A game made by matchmaking has been created on the server.</summary>
     public void MatchMakedGameCreated(ddNetMessageBase message)
     {
         WaitForOtherPlayer(message);
-    }
-
-    /// <summary>Adds a notice of a game invitation or of a game's end to the menu.</summary>
-    public void AddNotification(ChatThreadMessage message, bool endOfGame, bool showbuttons)
-    {
-        GameObject notification = Instantiate(NotificationPrefab, NotificationsContent);
-        if (endOfGame)
-        {
-            EndGameHandling(notification, message, showbuttons);
-        }
-        else
-        {
-            CustomGameHandling(notification, message, showbuttons);
-        }
     }
 
     private void ShowScreen(GameObject screen)

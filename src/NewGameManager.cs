@@ -12,8 +12,7 @@ public abstract class NewGameManager : zfMonoBehaviourSingleton<NewGameManager>
 {
     public enum GameManagerMode
     {
-        Local,
-        Online
+        Local
     }
 
     public GameManagerMode mode;
@@ -114,15 +113,7 @@ public abstract class NewGameManager : zfMonoBehaviourSingleton<NewGameManager>
         {
             return;
         }
-        MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics> menu = zfMonoBehaviourSingleton<MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>>.Instance;
-        if (mode == GameManagerMode.Local)
-        {
-            menu.StartLocalGame(seats);
-        }
-        else
-        {
-            menu.StartCustomGame(seats);
-        }
+        zfMonoBehaviourSingleton<MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>>.Instance.StartLocalGame(seats);
     }
 
     private void Seat(GameObject player, int seat)

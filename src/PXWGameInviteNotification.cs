@@ -10,17 +10,9 @@ public class PXWGameInviteNotification : MonoBehaviour
     public Text MessageText;
     public GameObject Buttons;
 
-    public ChatThreadMessage Message;
-
     public void Init(ChatThreadMessage message, bool showButtons)
     {
-        Message = message;
         MessageText.text = message.Message;
         Buttons.SetActive(showButtons);
-    }
-
-    public void CloseClicked()
-    {
-        Destroy(gameObject);
     }
 }

@@ -21,7 +21,6 @@ public abstract class SmallProfileManager : zfMonoBehaviourSingleton<SmallProfil
     public GameObject AcceptRejectFriendButtons;
 
     public Guid ID;
-    public bool IsOwn;
 
     protected abstract void GetRank();
     protected abstract void GetStatistics();
@@ -29,7 +28,6 @@ public abstract class SmallProfileManager : zfMonoBehaviourSingleton<SmallProfil
     public void Init(bool isAi, bool offline, Guid playerId, string name, string imageUrl, bool isOwn, bool showFriendButton, bool showAcceptRejectFriend)
     {
         ID = playerId;
-        IsOwn = isOwn;
         NameText.text = name;
         ProfileManagerBase.GetProfileImage(imageUrl).Done(texture => Picture.texture = texture);
         AIPanel.SetActive(isAi);

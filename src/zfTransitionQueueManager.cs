@@ -13,8 +13,6 @@ public class zfTransitionQueueManager : zfMonoBehaviourSingleton<zfTransitionQue
     /// <summary>Every transition played, in order.</summary>
     public List<string> PlayedTransitions = new List<string>();
 
-    public string CurrentTransition { get; private set; }
-
     private readonly Queue<KeyValuePair<string, Action>> queue = new Queue<KeyValuePair<string, Action>>();
     private bool playing;
 
@@ -36,7 +34,6 @@ public class zfTransitionQueueManager : zfMonoBehaviourSingleton<zfTransitionQue
         }
         playing = true;
         KeyValuePair<string, Action> next = queue.Dequeue();
-        CurrentTransition = next.Key;
         PlayedTransitions.Add(next.Key);
         Run.After(Duration, () =>
         {

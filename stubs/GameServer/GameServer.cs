@@ -27,11 +27,6 @@ public static class GameServer
         callCounts.Clear();
     }
 
-    public static void LoadFile(string path)
-    {
-        Load(System.IO.File.ReadAllText(path));
-    }
-
     /// <summary>Answers hubName.method on the next frame: onReply with the reply JSON or onError with the error text.</summary>
     public static void Call(string hubName, string method, string jsonArgs, Action<string> onReply, Action<string> onError)
     {

@@ -10,11 +10,6 @@ namespace Promises
             promise.Settle(true);
         }
 
-        public void Reject()
-        {
-            promise.Settle(false);
-        }
-
         public Promise Promise()
         {
             return promise;

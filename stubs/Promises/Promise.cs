@@ -28,12 +28,6 @@ namespace Promises
             return this;
         }
 
-        public Promise Fail(Action callback)
-        {
-            AddCallbacks(null, callback);
-            return this;
-        }
-
         public Promise Always(Action callback)
         {
             AddCallbacks(callback, callback);

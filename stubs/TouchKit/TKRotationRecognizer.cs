@@ -1,5 +1,5 @@
-// Stand-in for TouchKit's two-finger rotation recognizer: raises gestureRecognizedEvent for each rotation step
-// (deltaRotation in degrees) and gestureCompleteEvent when the fingers lift. TouchKit.Twist drives it.
+// Stand-in for TouchKit's two-finger rotation recognizer: the rotation step (deltaRotation, in degrees) and the
+// events the game listens to; with no touch screen here nothing raises them.
 using System;
 
 public class TKRotationRecognizer
@@ -8,24 +8,4 @@ public class TKRotationRecognizer
 
     public event Action<TKRotationRecognizer> gestureRecognizedEvent;
     public event Action<TKRotationRecognizer> gestureCompleteEvent;
-
-    /// <summary>One rotation step of the gesture.</summary>
-    internal void Rotate(float degrees)
-    {
-        deltaRotation = degrees;
-        if (gestureRecognizedEvent != null)
-        {
-            gestureRecognizedEvent(this);
-        }
-    }
-
-    /// <summary>The gesture ends.</summary>
-    internal void Complete()
-    {
-        deltaRotation = 0f;
-        if (gestureCompleteEvent != null)
-        {
-            gestureCompleteEvent(this);
-        }
-    }
 }

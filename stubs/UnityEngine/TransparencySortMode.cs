@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public enum TransparencySortMode
     {
-        Default,
-        Perspective,
-        Orthographic
+        Perspective
     }
 }

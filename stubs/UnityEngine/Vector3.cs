@@ -55,40 +55,9 @@ namespace UnityEngine
             return new Vector3(a.x / d, a.y / d, a.z / d);
         }
 
-        /// <summary>Equal when closer than 1e-5, as in Unity.</summary>
-        public static bool operator ==(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude < 1e-5f;
-        }
-
-        public static bool operator !=(Vector3 a, Vector3 b)
-        {
-            return !(a == b);
-        }
-
         public static implicit operator Vector2(Vector3 v)
         {
             return new Vector2(v.x, v.y);
-        }
-
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0f);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector3 && x == ((Vector3)other).x && y == ((Vector3)other).y && z == ((Vector3)other).z;
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
         }
     }
 }

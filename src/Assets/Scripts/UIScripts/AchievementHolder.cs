@@ -10,6 +10,5 @@ namespace Assets.Scripts.UIScripts
     {
         public string Name;
         public Image Icon;
-        public bool Earned;
     }
 }

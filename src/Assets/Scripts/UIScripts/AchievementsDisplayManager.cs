@@ -16,7 +16,6 @@ namespace Assets.Scripts.UIScripts
             {
                 if (holder.Name == name)
                 {
-                    holder.Earned = earned;
                     holder.Icon.color = earned ? Color.white : new Color(0.3f, 0.3f, 0.3f);
                 }
             }

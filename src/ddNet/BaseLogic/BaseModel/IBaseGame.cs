@@ -11,7 +11,6 @@ namespace ddNet.BaseLogic.BaseModel
         Guid Id { get; }
         MetaGameInfos MetaGameInfos { get; }
         Guid PlayerOneID { get; }
-        Guid PlayerTwoID { get; }
         Guid CurrentPlayer { get; }
         Dictionary<Guid, TPlayer> Players { get; }
     }
