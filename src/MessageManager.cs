@@ -244,19 +244,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IPXWEven
             return;
         }
         var data = game.Data;
-        bool fits = false;
-        if (!data.MetaGameInfos.GameEnded && playerId == data.CurrentPlayer && pieceId == data.PieceToPlace)
-        {
-            var piece = data.AllPieces[pieceId];
-            int oldOrientation = piece.Orientation;
-            bool oldFlipped = piece.Flipped;
-            piece.Orientation = orientation;
-            piece.Flipped = flipped;
-            fits = BoardController.PlacePiece(data, playerId, piece, coordinate, true, this, null);
-            piece.Orientation = oldOrientation;
-            piece.Flipped = oldFlipped;
-        }
-        if (!fits)
+        if (!GameLogicController.CanPlacePiece(data, playerId, pieceId, orientation, flipped, coordinate))
         {
             Debug.LogWarning("Piece " + pieceId + " does not fit at " + coordinate.X + "," + coordinate.Y + ".");
             // A local player goes on placing the piece.

@@ -65,10 +65,14 @@ public class PuzzleCircleManager : zfMonoBehaviourSingleton<PuzzleCircleManager>
         order.AddRange(piecesLeft);
         foreach (int id in order)
         {
-            var piece = game.AllPieces[id];
-            PriceTagsManager._.Add(id, PuzzlePieces[id].transform, PuzzlePieces[id].GetComponent<PieceHandler>().PriceTagXPlace, piece.ButtonCost, piece.TimeCost);
+            AddPriceTag(game.AllPieces[id]);
         }
         Layout(false);
+    }
+
+    private void AddPriceTag(Piece piece)
+    {
+        PriceTagsManager._.Add(piece.ID, PuzzlePieces[piece.ID].transform, PuzzlePieces[piece.ID].GetComponent<PieceHandler>().PriceTagXPlace, piece.ButtonCost, piece.TimeCost);
     }
 
     /// <summary>A leather piece lies on its track space until earned; the pending one waits beside its board.</summary>
@@ -182,16 +186,11 @@ public class PuzzleCircleManager : zfMonoBehaviourSingleton<PuzzleCircleManager>
             var piece = game.AllPieces[order[i]];
             if (!PriceTagsManager._.Has(piece.ID))
             {
-                PriceTagsManager._.Add(piece.ID, PuzzlePieces[piece.ID].transform, PuzzlePieces[piece.ID].GetComponent<PieceHandler>().PriceTagXPlace, piece.ButtonCost, piece.TimeCost);
+                AddPriceTag(piece);
             }
-            PriceTagsManager._.SetAvailable(piece.ID, i < 3 && CanBuy(player, piece));
+            PriceTagsManager._.SetAvailable(piece.ID, i < 3 && GameLogicController.CanBuy(player, piece));
         }
         Layout(true);
-    }
-
-    private static bool CanBuy(PXWPlayer player, Piece piece)
-    {
-        return piece.ButtonCost <= player.Buttons && BoardController.CanPlaceAnywhere(player.Board, piece);
     }
 
     /// <summary>Lets the current player drag those of the next three pieces that they can buy, and lights their spots.</summary>
@@ -203,7 +202,7 @@ public class PuzzleCircleManager : zfMonoBehaviourSingleton<PuzzleCircleManager>
         for (int i = 0; i < 3 && i < game.PiecesLeft.Count; i++)
         {
             int id = game.PiecesLeft[i];
-            bool canBuy = CanBuy(player, game.AllPieces[id]);
+            bool canBuy = GameLogicController.CanBuy(player, game.AllPieces[id]);
             PuzzlePieces[id].GetComponent<PuzzlePieceDragHandler>().PurchaseEnabled = canBuy;
             int index = order.IndexOf(id);
             if (index >= 0 && SpotAt(index).PieceSpotEffect != null)

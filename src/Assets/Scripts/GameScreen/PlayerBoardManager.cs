@@ -35,12 +35,10 @@ namespace Assets.Scripts.GameScreen
             }
         }
 
+        /// <summary>The cells exist from the start, so that a pointer can find them before the game first asks.</summary>
         private void Awake()
         {
-            if (coordinates == null)
-            {
-                BuildCells();
-            }
+            _ = Coordinates;
         }
 
         private void BuildCells()

@@ -22,7 +22,7 @@ namespace ddNet.Logic.PXW.AI
         public void DoPlayerTurn(PXWGame game, PXWPlayer player, IPXWEventHandler handler)
         {
             var choices = game.PiecesLeft.Take(3).Select(id => game.AllPieces[id])
-                .Where(piece => piece.ButtonCost <= player.Buttons && BoardController.CanPlaceAnywhere(player.Board, piece)).ToList();
+                .Where(piece => GameLogicController.CanBuy(player, piece)).ToList();
             var chosen = choices.Count == 0 ? null : ChoosePiece(game, player, choices);
             if (chosen != null)
             {

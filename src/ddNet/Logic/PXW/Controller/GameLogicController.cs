@@ -102,7 +102,7 @@ namespace ddNet.Logic.PXW.Controller
                 return false;
             }
             var piece = game.AllPieces[pieceId];
-            if (piece.ButtonCost > player.Buttons || !BoardController.CanPlaceAnywhere(player.Board, piece))
+            if (!CanBuy(player, piece))
             {
                 return false;
             }
@@ -131,21 +131,14 @@ namespace ddNet.Logic.PXW.Controller
         /// </summary>
         public static bool PlacePiece(PXWGame game, Guid playerId, int pieceId, int orientation, bool flipped, Coordinate coordinate, IPXWEventHandler handler, IPXWEventHandler achievements = null)
         {
-            if (game.MetaGameInfos.GameEnded || playerId != game.CurrentPlayer || pieceId == -1 || pieceId != game.PieceToPlace)
+            if (!CanPlacePiece(game, playerId, pieceId, orientation, flipped, coordinate))
             {
                 return false;
             }
             var piece = game.AllPieces[pieceId];
-            int oldOrientation = piece.Orientation;
-            bool oldFlipped = piece.Flipped;
             piece.Orientation = orientation;
             piece.Flipped = flipped;
-            if (!BoardController.PlacePiece(game, playerId, piece, coordinate, false, handler, achievements))
-            {
-                piece.Orientation = oldOrientation;
-                piece.Flipped = oldFlipped;
-                return false;
-            }
+            BoardController.PlacePiece(game, playerId, piece, coordinate, false, handler, achievements);
             game.PieceToPlace = -1;
             if (pieceId < PieceController.FirstBonusPieceId)
             {
@@ -153,6 +146,28 @@ namespace ddNet.Logic.PXW.Controller
             }
             ContinueTurn(game, playerId, handler, achievements);
             return true;
+        }
+
+        /// <summary>
+        /// Whether the player can pay the piece and place it somewhere on their board.
+        /// </summary>
+        public static bool CanBuy(PXWPlayer player, Piece piece)
+        {
+            return piece.ButtonCost <= player.Buttons && BoardController.CanPlaceAnywhere(player.Board, piece);
+        }
+
+        /// <summary>
+        /// Whether PlacePiece would place the piece: it is this player's pending piece and, turned as given, fits there.
+        /// Nothing changes.
+        /// </summary>
+        public static bool CanPlacePiece(PXWGame game, Guid playerId, int pieceId, int orientation, bool flipped, Coordinate coordinate)
+        {
+            if (game.MetaGameInfos.GameEnded || playerId != game.CurrentPlayer || pieceId == -1 || pieceId != game.PieceToPlace)
+            {
+                return false;
+            }
+            var probe = new Piece { ID = pieceId, Shape = game.AllPieces[pieceId].Shape, Orientation = orientation, Flipped = flipped };
+            return BoardController.Fits(game.Players[playerId].Board, probe, coordinate);
         }
 
         /// <summary>
