@@ -200,7 +200,7 @@ public static class Commands
     }
 
     /// <summary>Prints whether the object is active (and its last transition), then the non-empty texts of the active
-    /// Text components under it, one a line.</summary>
+    /// Text components under it, one a line, and the colours of its images that are not white.</summary>
     public static void Show(GameObject gameObject, TextWriter output)
     {
         if (!gameObject.activeInHierarchy)
@@ -215,6 +215,14 @@ public static class Commands
             if (!string.IsNullOrEmpty(text.text))
             {
                 output.WriteLine(text.name + ": " + text.text);
+            }
+        }
+        // Images not in plain white, as a greyed icon.
+        foreach (Image image in gameObject.GetComponentsInChildren<Image>())
+        {
+            if (image.color.r + image.color.g + image.color.b < 3f)
+            {
+                output.WriteLine(image.transform.parent.name + "/" + image.name + ": colour " + image.color.r + ", " + image.color.g + ", " + image.color.b);
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Assets.Scripts.UIScripts;
 using ddNet.Logic.PXW.AI;
 using ddNet.Logic.PXW.Model;
 using UnityEngine;
@@ -27,6 +28,7 @@ public static class Scene
         { "CenterTimelineManager.timelineSpots", 54 }, { "CenterTimelineManager.PieceSpaces", 5 },
         { "CenterTimelineManager.buttons", 9 }, { "PuzzleCircleManager.PiecePrefabs", 33 },
         { "PuzzleCircleManager.Spots", 34 }, { "NextPiecesManager.miniPiecePoses", 3 },
+        { "Circleplacer.AdditionalRotations", 0 }, { "Circleplacer.CounterClockRotations", 0 },
     };
 
     /// <summary>What placeholders of a field carry: "Component", "Child:Component" (Child: for none), or
@@ -35,6 +37,8 @@ public static class Scene
     {
         { "ButtonMover.ButtonPrefab", new[] { "Coin:Text" } },
         { "CircleSpot.pieceSpotEffectPrefab", new[] { "Effect:" } },
+        { "PuzzleCircleManager.Circle", new[] { "Circleplacer", "vertical=False", "numPoints=34", "radiusX=20", "radiusY=20",
+            "RotationMultiplicator=0.001", "Dampening=0.9" } },
         { "PuzzleCircleManager.PiecePrefabs", new[] { "Mesh:MeshFilter", "PieceHandler", "BoxCollider", "PuzzlePieceDragHandler" } },
         { "PuzzleCircleManager.LeatherPiecePrefab", new[] { "Mesh:MeshFilter", "PieceHandler", "BoxCollider", "PuzzlePieceDragHandler" } },
         { "PieceHandler.buttons", new[] { "Animator" } },
@@ -87,6 +91,28 @@ public static class Scene
         }
         // The time token lies on the advance panel, which its tweener moves in and out.
         Host.Find("AdvanceInteractionManager/tokenDragHandler").transform.SetParent(Host.Find("AdvanceInteractionManager/tweener").transform, false);
+        // The ring's spots are the children of its Circleplacer, which places them; a drag on its handler turns it.
+        PuzzleCircleManager ring = managers.OfType<PuzzleCircleManager>().First();
+        foreach (CircleSpot spot in ring.Spots)
+        {
+            spot.transform.SetParent(ring.Circle.transform, false);
+        }
+        Blank(ring.Circle.gameObject, "CircleRotator").AddComponent<CircleRotatorDragHandler>();
+        // The tutorial's explanations and hand animations start hidden: each step shows its own.
+        foreach (string name in new[] { "buyAnim", "useAnim", "pointsExplanation", "buttonExplanation", "holesExplanation",
+            "nextPiecesExplanation", "incomeExplanation", "bonusExplanation", "menuExplanation" })
+        {
+            Host.Find("TutorialScreenManager/" + name).SetActive(false);
+        }
+        // One profile icon for each achievement of the game.
+        AchievementsDisplayManager icons = managers.OfType<AchievementsDisplayManager>().First();
+        foreach (string name in new[] { PXWAchievementsManager.Bonus7x7, PXWAchievementsManager.LeatherPatch, PXWAchievementsManager.Victory, PXWAchievementsManager.FullPurse })
+        {
+            AchievementHolder icon = Blank(icons.gameObject, name).AddComponent<AchievementHolder>();
+            icon.Name = name;
+            Fill(icon, 1);
+            icons.AchievementIconsList.Add(icon);
+        }
         PrefabHolder holder = managers.OfType<PrefabHolder>().First();
         foreach (int id in Enumerable.Range(1, 33).Concat(Enumerable.Range(1000, 5)))
         {

@@ -82,10 +82,14 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IPXWEven
         get { return GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData(); }
     }
 
-    /// <summary>The achievements count only a local human player's moves.</summary>
-    private static IPXWEventHandler AchievementsFor(GameData<PXWGame, PXWPlayer, PXWStatistics> game, Guid playerId)
+    /// <summary>
+    /// Only a live game's moves count for the achievements, neither the tutorial's nor a replay's; the achievements
+    /// take only a local player's (a move of the other player may end the game that a local player wins).
+    /// </summary>
+    private static IPXWEventHandler AchievementsFor(GameData<PXWGame, PXWPlayer, PXWStatistics> game)
     {
-        return game.LocalPlayers.Contains(playerId) ? PXWAchievementsManager.Instance : null;
+        GameType type = game.Data.MetaGameInfos.GameType;
+        return type != GameType.TutorialGame && type != GameType.Reloaded ? PXWAchievementsManager.Instance : null;
     }
 
     #region Requests
@@ -255,7 +259,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IPXWEven
             return;
         }
         Enqueue(new DisplayPlacedPieceCommand(playerId, pieceId, orientation, flipped, coordinate));
-        GameLogicController.PlacePiece(data, playerId, pieceId, orientation, flipped, coordinate, this, AchievementsFor(game, playerId));
+        GameLogicController.PlacePiece(data, playerId, pieceId, orientation, flipped, coordinate, this, AchievementsFor(game));
     }
 
     /// <summary>Applies an advance and earn through the rules; their reports queue its display.</summary>
@@ -268,7 +272,7 @@ public class MessageManager : zfMonoBehaviourSingleton<MessageManager>, IPXWEven
         }
         // No piece can be bought any more in this turn.
         PuzzleCircleManager.Instance.ClearEffects(true);
-        if (!GameLogicController.AdvanceAndEarn(game.Data, playerId, this, AchievementsFor(game, playerId)))
+        if (!GameLogicController.AdvanceAndEarn(game.Data, playerId, this, AchievementsFor(game)))
         {
             Debug.LogWarning("The player cannot advance now.");
         }

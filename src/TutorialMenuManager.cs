@@ -9,8 +9,8 @@ public class TutorialMenuManager : zfMonoBehaviourSingleton<TutorialMenuManager>
 
 	public void Init()
 	{
-		// A stored value of 1 for "Tutorial" greys the image to mark it as already played; nothing
-		// here sets that value.
+		// A stored value of 1 for "Tutorial" greys the image to mark it as already played; the
+		// tutorial's last step sets that value.
 		if (PlayerPrefs.GetInt("Tutorial", 0) == 1)
 		{
 			this.TutorialImage.color = new Color(0.5f, 0.5f, 0.5f);

@@ -1565,6 +1565,8 @@ namespace Assets.Scripts.GameScreen
                 case 19:
                     TutorialScreenManager.Instance.Show(TutorialStep++, 20, true, true, string.Empty);
                     TutorialScreenManager._.ShowMenuExplenation();
+                    // The last step reached: the tutorial menu shows it as played from now on.
+                    PlayerPrefs.SetInt("Tutorial", 1);
                     break;
                 case 20:
                     TutorialScreenManager.Instance.Hide();

@@ -56,9 +56,9 @@ namespace ddNet.Logic.PXW.Controller
         /// <summary>
         /// Works out whose turn it is and reports it: the player further back on the time track, on a tie the one who
         /// got there last. A pending piece keeps the turn with the current player (reported as a placement); both
-        /// players on the last space end the game.
+        /// players on the last space end the game, which is reported to the achievements too.
         /// </summary>
-        public static void CheckPlayerChange(PXWGame game, IPXWEventHandler handler)
+        public static void CheckPlayerChange(PXWGame game, IPXWEventHandler handler, IPXWEventHandler achievements = null)
         {
             if (game.MetaGameInfos.GameEnded)
             {
@@ -74,7 +74,7 @@ namespace ddNet.Logic.PXW.Controller
             if (one.TimeIndex >= EndSpace && two.TimeIndex >= EndSpace)
             {
                 game.MetaGameInfos.GameEnded = true;
-                handler.DisplayEndGame(Winner(game), true, false);
+                Report(handler, achievements, h => h.DisplayEndGame(Winner(game), true, false));
                 return;
             }
             if (one.TimeIndex != two.TimeIndex)
@@ -313,7 +313,7 @@ namespace ddNet.Logic.PXW.Controller
                 }
                 Report(handler, achievements, h => h.DisplayDiscardBonusPiece(bonusPiece));
             }
-            CheckPlayerChange(game, handler);
+            CheckPlayerChange(game, handler, achievements);
         }
 
         private static void Report(IPXWEventHandler handler, IPXWEventHandler achievements, Action<IPXWEventHandler> report)
