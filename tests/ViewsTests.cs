@@ -5,6 +5,7 @@ using System.Linq;
 using ddNet.BaseLogic.BaseModel;
 using ddNet.BaseLogic.JSONAbstraction;
 using ddNet.Logic.Base.ddNetMessaging;
+using ddNet.Logic.PXW.Controller;
 using ddNet.Logic.PXW.MatchMaking;
 using ddNet.Logic.PXW.Messages.Signals;
 using ddNet.Logic.PXW.Model;
@@ -78,19 +79,25 @@ public class ViewsTests
         // A recorded game: player one buys a piece of two time, then both advance in turn until player one reaches
         // the leather piece of space 20.
         Guid one = Guid.NewGuid(), two = Guid.NewGuid(), id = Guid.NewGuid();
-        var replay = new GameReplayData { GameId = id, PlayerOrder = { one, two }, AdditionalGameData = new PXWAdditionalGameData { Pieces = new[] { 7 }.Concat(Enumerable.Range(1, 33).Where(p => p != 7)).ToList() } };
+        var pieces = new PXWAdditionalGameData { Pieces = new[] { 7 }.Concat(Enumerable.Range(1, 33).Where(p => p != 7)).ToList() };
+        var replay = new GameReplayData { GameId = id, PlayerOrder = { one, two }, AdditionalGameData = pieces };
         replay.PlayerDict[one] = new ReplayPlayerInfo { Name = "Ann", ProfilePic = "Ann" };
         replay.PlayerDict[two] = new ReplayPlayerInfo { Name = "Bob", ProfilePic = "Bob" };
-        var actions = new List<ddNetMessageBase> { new BuyPieceSignal { GameId = id, PlayerId = one, PieceId = 7 }, new PlacePieceSignal { GameId = id, PlayerId = one, PieceId = 7, Coordinate = new Coordinate { X = 4, Y = 4 } } };
+        var actions = new List<ddNetMessageBase>
+        {
+            new BuyPieceSignal { GameId = id, PlayerId = one, PieceId = 7 },
+            new PlacePieceSignal { GameId = id, PlayerId = one, PieceId = 7, Coordinate = new Coordinate { X = 4, Y = 4 } }
+        };
         actions.AddRange(Enumerable.Range(0, 18).Select(i => new AdvanceAndEarnSignal { GameId = id, PlayerId = i % 2 == 0 ? two : one }));
         replay.TurnSteps.Add(new TurnStep { Actions = actions });
         string json = JsonHelper.Serialize(replay);
         string server = Path.GetTempFileName();
-        File.WriteAllText(server, "{ \"Replays\": { \"reply\": { \"Replays\": [" + json + "] } }, \"ConcreteReplay\": { \"reply\": { \"Replay\": " + json + " } } }");
+        File.WriteAllText(server, "{ \"Replays\": { \"reply\": { \"Replays\": [" + json + "] } },"
+            + " \"ConcreteReplay\": { \"reply\": { \"Replay\": " + json + " } } }");
         StartTests.NewUserScene(server);
 
         Run("call PXWIntroManager.ContinueClicked", "call PXWProfileManager.ProfileClicked", "call PXWReplay.Clicked");
-        Until(() => Current?.Data.PieceToPlace == ddNet.Logic.PXW.Controller.PieceController.FirstBonusPieceId);
+        Until(() => Current?.Data.PieceToPlace == PieceController.FirstBonusPieceId);
         Assert.Equal((id, one), (Current.Data.Id, Current.Data.CurrentPlayer));
         Assert.Empty(PXWAchievementsManager.Instance.QueuedAchievements);
 
@@ -113,10 +120,12 @@ public class ViewsTests
         string data = UnifiedIO.Storage.DataFolder;
         Run("call PXWIntroManager.ContinueClicked", "call TutorialMenuManager.StartTutorial");
         Until(() => Progress == "1/20");
-        string[] panels = { "buyAnim", "useAnim", "pointsExplanation", "buttonExplanation", "holesExplanation", "nextPiecesExplanation", "incomeExplanation", "bonusExplanation", "menuExplanation" };
+        string[] panels = { "buyAnim", "useAnim", "pointsExplanation", "buttonExplanation", "holesExplanation",
+            "nextPiecesExplanation", "incomeExplanation", "bonusExplanation", "menuExplanation" };
         Assert.All(panels, panel => Assert.False(Commands.Find("TutorialScreenManager/" + panel).activeSelf));
         Run("call TutorialScreenManager.ContinueClicked", "call TutorialScreenManager.ContinueClicked");
-        Assert.Equal(new[] { "pointsExplanation", "buttonExplanation" }, panels.Where(panel => Commands.Find("TutorialScreenManager/" + panel).activeSelf));
+        Assert.Equal(new[] { "pointsExplanation", "buttonExplanation" },
+            panels.Where(panel => Commands.Find("TutorialScreenManager/" + panel).activeSelf));
 
         for (int step = 3; step < 20; step++)
         {
