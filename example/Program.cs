@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The start: builds the game's scene, lets the intro load, then runs typed commands (one a line) from a script
 /// file or standard input. Usage: dotnet run --project example [--server replies.json] [--data folder]
-/// [--settle seconds] [script]
+/// [--settle seconds] [--auto] [script]
 /// </summary>
 public static class Program
 {
@@ -14,6 +14,7 @@ public static class Program
         string server = null;
         string data = Path.Combine(Path.GetTempPath(), "PXWData");
         string script = null;
+        bool auto = false;
         for (int i = 0; i < args.Length; i++)
         {
             switch (args[i])
@@ -23,6 +24,9 @@ public static class Program
                     break;
                 case "--data":
                     data = args[++i];
+                    break;
+                case "--auto":
+                    auto = true;
                     break;
                 case "--settle":
                     Commands.Settle = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture);
@@ -34,6 +38,9 @@ public static class Program
         }
         TextReader input = script == null ? Console.In : new StreamReader(script);
         Scene.Build(server, data);
+        // The menu's testing aids, as a scene would tick them: the AI plays every local seat of a match-made game.
+        PXWMainMenu.Instance.AutoAI = auto;
+        PXWMainMenu.Instance.AutoMatchMake = auto;
         Host.Run(Commands.Settle, Commands.FrameTime);
         Console.WriteLine("Intro shown, playing: " + string.Join(", ", SoundManager.Instance.Playing.Keys));
         string line;

@@ -45,6 +45,8 @@ public static class Scene
         { "MainGameScreenManager.PlaceEffect", new[] { "PlaygroundParticlesC" } },
         { "NewGameManager.MenuPlayerPrefab", new[] { "MenuPlayer", "PlayerDragHandler", "DragTriggerDir=Horizontal", "Button" } },
         { "OnlinePlayManagerBase.RunningGamePrefab", new[] { "PXWRunningGame" } },
+        { "MenuScreenManagerBase.CustomGameNotificationPrefab", new[] { "PXWGameInviteNotification" } },
+        { "MenuScreenManagerBase.EndGameNotificationPrefab", new[] { "PXWGameEndGameNotification" } },
         { "ProfileManagerBase.ReplayPrefab", new[] { "PXWReplay" } },
         { "RankingManager.EntryPrefab", new[] { "Text" } },
         { "AdvanceInteractionManager.tokenDragHandler", new[] { "Player2DTokenDragHandler", "DragTriggerDir=Horizontal", "CanvasGroup" } },

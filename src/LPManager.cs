@@ -1,5 +1,6 @@
 using System;
 using _DDNetLibs;
+using BestHTTP.SignalR.Hubs;
 using ddNet.BaseLogic.ddNetMessaging.Signals.Matchmaking;
 using ddNet.BaseLogic.JSONAbstraction;
 using ddNet.Logic.Base.ddNetMessaging;
@@ -16,15 +17,12 @@ public class LPManager : zfMonoBehaviourSingleton<LPManager>
     protected override void Awake()
     {
         base.Awake();
-        GameServer.Pushed = OnPushed;
+        MessageManager.GameHub.OnMethodCall += OnPushed;
     }
 
     protected override void OnDestroy()
     {
-        if (GameServer.Pushed == (Action<string, string>)OnPushed)
-        {
-            GameServer.Pushed = null;
-        }
+        MessageManager.GameHub.OnMethodCall -= OnPushed;
         base.OnDestroy();
     }
 
@@ -85,10 +83,12 @@ public class LPManager : zfMonoBehaviourSingleton<LPManager>
     }
 
     /// <summary>
-    /// A message pushed by the server: typeName names its class (full or simple name), json its content.
+    /// A message pushed by the server through the game hub: the client method it calls names the message's class
+    /// (full or simple name), its argument is the message's JSON.
     /// </summary>
-    private void OnPushed(string typeName, string json)
+    private void OnPushed(Hub hub, string typeName, params object[] args)
     {
+        string json = (string)args[0];
         Type type = JsonHelper.FindType(typeName);
         if (type == null || !typeof(ddNetMessageBase).IsAssignableFrom(type))
         {

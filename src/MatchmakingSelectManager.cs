@@ -1,3 +1,5 @@
+using ddNet.BaseLogic.ddNetMessaging.Signals;
+using ddNet.Logic.PXW.Model;
 using UnityEngine;
 
 /// <summary>
@@ -18,5 +20,19 @@ public class MatchmakingSelectManager : zfMonoBehaviourSingleton<MatchmakingSele
     public void CloseClicked()
     {
         Panel.SetActive(false);
+    }
+
+    /// <summary>Asks the server for a random opponent; the match it makes is pushed later.</summary>
+    public void RandomOpponentClicked()
+    {
+        Panel.SetActive(false);
+        MessageManager.GameHub.SeekOrCreateGame(new EmptySignal());
+    }
+
+    /// <summary>Opens the lobby for a custom game with a friend.</summary>
+    public void FriendClicked()
+    {
+        Panel.SetActive(false);
+        MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>.Instance.CustomGameClicked();
     }
 }

@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using Assets._DDNetLibs.Net;
 using ddNet.BaseLogic.BaseModel;
 using ddNet.BaseLogic.ddNetApiCommands.Replys;
+using ddNet.BaseLogic.ddNetMessaging.Signals;
 using ddNet.BaseLogic.Social;
 using ddNet.Logic.Base.ddNetMessaging;
+using I2.Loc;
 using Promises;
 using UnityEngine;
 
@@ -17,6 +20,11 @@ public abstract class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMon
     public GameObject MainScreen;
     public GameObject NewGameScreen;
     public GameObject RunningScreen;
+
+    /// <summary>The notices of the account's chat threads (invitations, ended games) are shown here, one object each.</summary>
+    public Transform NotificationsContent;
+    public GameObject CustomGameNotificationPrefab;
+    public GameObject EndGameNotificationPrefab;
 
     /// <summary>Testing aids: every local seat is played by the AI; a match-made game starts by itself.</summary>
     public bool AutoAI;
@@ -49,6 +57,48 @@ public abstract class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMon
         }
         AdditionalSetup();
         InitializeTutorial();
+        if (AutoMatchMake)
+        {
+            MessageManager.GameHub.SeekOrCreateGame(new EmptySignal());
+        }
+        ShowNotifications();
+    }
+
+    /// <summary>
+    /// Shows the notices among the messages of the account's chat threads, with their buttons when a notice waits
+    /// for this account's answer.
+    /// </summary>
+    private void ShowNotifications()
+    {
+        ddNetIdentityManager.Instance.RegisterOrLogin().Done(() => Net.Social.MyChatThreadInfosWithFriends(new EmptySignal()).Done(signal =>
+        {
+            for (int i = NotificationsContent.childCount - 1; i >= 0; i--)
+            {
+                Destroy(NotificationsContent.GetChild(i).gameObject);
+            }
+            foreach (ChatThread thread in signal.ChatThreads ?? new List<ChatThread>())
+            {
+                foreach (ChatThreadMessage message in thread.ChatMessages ?? new List<ChatThreadMessage>())
+                {
+                    if (message.MessageType == ChatThreadMessageType.Chat)
+                    {
+                        continue;
+                    }
+                    bool custom = message.MessageType == ChatThreadMessageType.CustomGame;
+                    GameObject messageobj = (GameObject)Instantiate(custom ? CustomGameNotificationPrefab : EndGameNotificationPrefab);
+                    messageobj.transform.SetParent(NotificationsContent);
+                    bool showbuttons = message.AwaitsAnswerFrom == AccountInformationHolder.Instance.Id;
+                    if (custom)
+                    {
+                        CustomGameHandling(messageobj, message, showbuttons);
+                    }
+                    else
+                    {
+                        EndGameHandling(messageobj, message, showbuttons);
+                    }
+                }
+            }
+        }));
     }
 
     public void MainMenuClicked()
@@ -61,6 +111,26 @@ public abstract class MenuScreenManagerBase<TGame, TPlayer, TStatistics> : zfMon
     {
         ShowScreen(NewGameScreen);
         NewGameManager.Instance.InitLocalGame();
+    }
+
+    /// <summary>Opens the lobby for a custom game with friends.</summary>
+    public void CustomGameClicked()
+    {
+        ShowScreen(NewGameScreen);
+        NewGameManager.Instance.InitCustomGame();
+    }
+
+    /// <summary>
+    /// Sends the custom game of the seated players to the server; its reply opens the running games with the new
+    /// game in focus, a failure shows an error block.
+    /// </summary>
+    public void StartCustomGame(MenuPlayer[] players)
+    {
+        StartCustomGameAPICall(players).Done(reply =>
+        {
+            ShowScreen(RunningScreen);
+            OnlinePlayManagerBase<TGame, TPlayer, TStatistics>.Instance.MyGamesAPICall(reply.Guid);
+        }).Fail(reply => LoadingBlockerManager.Instance.ShowBlock(ScriptLocalization.Get("Custom game not created"), "OK", LoadingBlockerManager.Instance.HideBlock));
     }
 
     /// <summary>Opens the list of running games, loaded from the server.</summary>

@@ -12,7 +12,8 @@ public abstract class NewGameManager : zfMonoBehaviourSingleton<NewGameManager>
 {
     public enum GameManagerMode
     {
-        Local
+        Local,
+        Custom
     }
 
     public GameManagerMode mode;
@@ -25,6 +26,7 @@ public abstract class NewGameManager : zfMonoBehaviourSingleton<NewGameManager>
     protected MenuPlayer[] seats = new MenuPlayer[0];
 
     public abstract void InitLocalGame();
+    public abstract void InitCustomGame();
 
     /// <summary>Removes every card and empties the seats.</summary>
     public void Clear()
@@ -106,11 +108,17 @@ public abstract class NewGameManager : zfMonoBehaviourSingleton<NewGameManager>
         Seat(player, to);
     }
 
-    /// <summary>Starts the game of the two seated players (seat 0 is player one).</summary>
+    /// <summary>Starts the game of the two seated players (seat 0 is player one): on this device, or as a custom game
+    /// sent to the server.</summary>
     public void StartGameClicked()
     {
         if (Array.IndexOf(seats, null) >= 0)
         {
+            return;
+        }
+        if (mode == GameManagerMode.Custom)
+        {
+            zfMonoBehaviourSingleton<MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>>.Instance.StartCustomGame(seats);
             return;
         }
         zfMonoBehaviourSingleton<MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>>.Instance.StartLocalGame(seats);

@@ -1,3 +1,6 @@
+using Assets._DDNetLibs.Net;
+using ddNet.BaseLogic.ddNetMessaging.Signals;
+using ddNet.BaseLogic.ddNetMessaging.Signals.Social;
 using ddNet.BaseLogic.Social;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,9 +13,18 @@ public class PXWGameEndGameNotification : MonoBehaviour
     public Text MessageText;
     public GameObject Buttons;
 
+    private ChatThreadMessage message;
+
     public void Init(ChatThreadMessage message, bool showButtons)
     {
+        this.message = message;
         MessageText.text = message.Message;
         Buttons.SetActive(showButtons);
+    }
+
+    /// <summary>Removes the notice on the server, then from the menu.</summary>
+    public void RemoveClicked()
+    {
+        Net.Social.RemovePersistedNotification(new RemovePersistedNotificationSignal { NotificationId = message.Id }).Done(reply => Destroy(gameObject));
     }
 }

@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ddNet.Logic.PXW.AI;
+using ddNet.BaseLogic.Profile;
+using Assets._DDNetLibs.Net;
 using I2.Loc;
 
 public class PXWNewGameManager : NewGameManager
@@ -65,5 +67,37 @@ public class PXWNewGameManager : NewGameManager
 		player3.transform.SetParent(PlayerContainer);
 		player3.transform.localScale = new Vector3(1f, 1f, 1f);
 		player3.GetComponent<Button>().onClick.AddListener(() => { PlayerClicked(player3); });
+	}
+
+	/// <summary>
+	/// Builds the lobby of a custom game: the local player, as the account's own friend entry, in seat 0, and the
+	/// account's friends to choose from.
+	/// </summary>
+	public override void InitCustomGame()
+	{
+		Clear();
+		PlayerInfo.gameObject.SetActive(false);
+		mode = GameManagerMode.Custom;
+		ddNetIdentityManager identity = this.zfInstantReference<ddNetIdentityManager>();
+		identity.RegisterOrLogin().Done(() => ProfileRepo.Instance.Friends(identity.ddNetId).Done(friends =>
+		{
+			string name = PlayerPrefs.GetString("ProfileName", ScriptLocalization.Get("Local Player"));
+			string image = PlayerPrefs.GetString("ProfileImage", identity.GamePrefix + "_STD");
+			GameObject playerbase = (GameObject)Instantiate(MenuPlayerPrefab);
+			playerbase.GetComponent<MenuPlayer>().Init(true, false, 0, name, new FriendInfo { ddNetId = identity.ddNetId, DisplayName = name, ProfilePicUrl = image }, image);
+			playerbase.transform.SetParent(DropHandlers[0].transform);
+			DropHandlers[0].GetComponent<PlayerDropHandler>().Content = playerbase;
+			DropHandlers[0].GetComponent<PlayerDropHandler>().CheckContent();
+			SetPlayer(playerbase.GetComponent<MenuPlayer>(), 0);
+			playerbase.transform.localPosition = Vector3.zero;
+			playerbase.GetComponent<PlayerDragHandler>().DragTriggerDir = DragTriggerDir.Both;
+			foreach (FriendInfo friend in friends.Values)
+			{
+				GameObject player = (GameObject)Instantiate(MenuPlayerPrefab);
+				player.GetComponent<MenuPlayer>().Init(false, false, 0, friend.DisplayName, friend, friend.ProfilePicUrl);
+				player.transform.SetParent(PlayerContainer);
+				player.GetComponent<Button>().onClick.AddListener(() => { PlayerClicked(player); });
+			}
+		}));
 	}
 }

@@ -80,6 +80,15 @@ public class ddNetGameHub : Hub
     // ------ matchmaking ---------
 
     /// <summary>
+    /// Asks for a game with a random opponent; the server pushes the game (MatchMakedGameCreatedStreamMessage)
+    /// once it is made.
+    /// </summary>
+    public Promise<EmptySignal> SeekOrCreateGame(EmptySignal signal)
+    {
+        return ddNetSignalRHubRunner.Execute<EmptySignal, EmptySignal>(this, "SeekOrCreateGame", signal, System.Guid.NewGuid(), false);
+    }
+
+    /// <summary>
     /// Creates a game by invitation; the reply holds the new game's id.
     /// </summary>
     public Promise<GuidSignal> CustomGame(CustomGameSignal signal)

@@ -1,5 +1,7 @@
-// Stand-in for the game's SignalR server. It answers hub methods from data the host gives it (Load / LoadFile) and
-// hands pushed messages to Pushed. Answers and pushes arrive on the next frame, as a network reply would.
+// Stand-in for the game's SignalR server. It prints each call it receives (hub, method, the signal's JSON), answers
+// hub methods from data the host gives it (Load) and pushes messages through the hub the call came on: it calls the
+// client method named after the message's type with the message's JSON (Hub.OnMethodCall). Answers and pushes arrive
+// on the next frame, as a network reply would.
 //
 // Data (a JSON object): method name (or "HubName.MethodName", looked up first) -> an entry, or an array of entries
 // used in turn for successive calls (the last one repeats). An entry:
@@ -10,6 +12,7 @@
 // A method with no entry fails with "No reply for <method>".
 using System;
 using System.Collections.Generic;
+using BestHTTP.SignalR.Hubs;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -18,18 +21,17 @@ public static class GameServer
     private static JObject data = new JObject();
     private static readonly Dictionary<string, int> callCounts = new Dictionary<string, int>();
 
-    /// <summary>Receives each pushed message: its type name and its JSON.</summary>
-    public static Action<string, string> Pushed { get; set; }
-
     public static void Load(string json)
     {
         data = JObject.Parse(json);
         callCounts.Clear();
     }
 
-    /// <summary>Answers hubName.method on the next frame: onReply with the reply JSON or onError with the error text.</summary>
-    public static void Call(string hubName, string method, string jsonArgs, Action<string> onReply, Action<string> onError)
+    /// <summary>Answers hub.method on the next frame: onReply with the reply JSON or onError with the error text.</summary>
+    public static void Call(Hub hub, string method, string jsonArgs, Action<string> onReply, Action<string> onError)
     {
+        string hubName = hub.Name;
+        Console.WriteLine("Server: " + hubName + "." + method + " " + jsonArgs);
         string key = data[hubName + "." + method] != null ? hubName + "." + method : method;
         JToken entry = data[key];
         if (entry is JArray entries)
@@ -39,10 +41,10 @@ public static class GameServer
             callCounts[key] = count + 1;
             entry = entries.Count == 0 ? null : entries[Math.Min(count, entries.Count - 1)];
         }
-        Run.After(0f, () => Answer(method, entry, onReply, onError));
+        Run.After(0f, () => Answer(hub, method, entry, onReply, onError));
     }
 
-    private static void Answer(string method, JToken entry, Action<string> onReply, Action<string> onError)
+    private static void Answer(Hub hub, string method, JToken entry, Action<string> onReply, Action<string> onError)
     {
         if (entry == null || entry.Type != JTokenType.Object)
         {
@@ -58,11 +60,11 @@ public static class GameServer
             JToken reply = entry["reply"] ?? new JObject();
             onReply(reply.ToString(Formatting.None));
         }
-        if (entry["push"] is JArray pushes && Pushed != null)
+        if (entry["push"] is JArray pushes)
         {
             foreach (JToken push in pushes)
             {
-                Pushed((string)push["type"], (push["message"] ?? new JObject()).ToString(Formatting.None));
+                hub.OnMethod((string)push["type"], (push["message"] ?? new JObject()).ToString(Formatting.None));
             }
         }
     }

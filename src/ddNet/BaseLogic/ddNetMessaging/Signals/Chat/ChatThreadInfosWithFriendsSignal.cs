@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using ddNet.BaseLogic.Social;
+
 namespace ddNet.BaseLogic.ddNetMessaging.Signals.Chat
 {
     /// <summary>
@@ -5,5 +8,6 @@ namespace ddNet.BaseLogic.ddNetMessaging.Signals.Chat
     /// </summary>
     public class ChatThreadInfosWithFriendsSignal
     {
+        public List<ChatThread> ChatThreads { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace ddNet.BaseLogic.ddNetMessaging.Signals.Social
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace ddNet.BaseLogic.ddNetMessaging.Signals.Social
     /// </summary>
     public class RemovePersistedNotificationSignal
     {
+        public Guid NotificationId { get; set; }
     }
 }
