@@ -1,5 +1,4 @@
 using Assets._DDNetLibs.Net;
-using ddNet.BaseLogic.ddNetMessaging.Signals;
 using ddNet.BaseLogic.ddNetMessaging.Signals.Social;
 using ddNet.BaseLogic.Social;
 using UnityEngine;
