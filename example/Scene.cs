@@ -42,6 +42,7 @@ public static class Scene
         { "CenterTimelineManager.Piece7X7", new[] { "InOutToggler" } },
         { "GameChatManager.ChatButton", new[] { "Animator" } },
         { "HUDPlayer.Minimap", new[] { "Pieces:" } },
+        { "PXWRunningGame.MinimapOne", new[] { "Pieces:" } }, { "PXWRunningGame.MinimapTwo", new[] { "Pieces:" } },
         { "MainGameScreenManager.PlaceEffect", new[] { "PlaygroundParticlesC" } },
         { "NewGameManager.MenuPlayerPrefab", new[] { "MenuPlayer", "PlayerDragHandler", "DragTriggerDir=Horizontal", "Button" } },
         { "OnlinePlayManagerBase.RunningGamePrefab", new[] { "PXWRunningGame" } },

@@ -20,7 +20,7 @@ public class GoToNextGameManager : zfMonoBehaviourSingleton<GoToNextGameManager>
         foreach (var pair in holder.Games)
         {
             var game = pair.Value;
-            if (pair.Key != holder.CurrentGameGuid && !game.IsLocal && !game.Data.MetaGameInfos.GameEnded && game.LocalPlayers.Contains(game.Data.CurrentPlayer))
+            if (pair.Key != holder.CurrentGameGuid && !game.IsLocal && !game.Data.MetaGameInfos.GameEnded && game.Data.CurrentPlayer == AccountInformationHolder.Instance.Id)
             {
                 if (count == 0)
                 {

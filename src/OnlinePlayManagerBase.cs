@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ddNet.BaseLogic.BaseModel;
+using ddNet.BaseLogic.JSONAbstraction;
 using UnityEngine;
 
 /// <summary>
@@ -18,6 +19,20 @@ public abstract class OnlinePlayManagerBase<TGame, TPlayer, TStatistics> : zfMon
     public abstract void MyGamesAPICall(Guid focusid);
     protected abstract void RefitGame(TGame g);
     protected abstract void AddGame(TGame game, Guid focusid);
+
+    /// <summary>Reads the local games saved on this device (MainGameScreenManager.SaveLocalGame) into allgames.</summary>
+    protected void ReadSavedGames()
+    {
+        if (!UnifiedIO.Directory.Exists("/games"))
+        {
+            return;
+        }
+        foreach (string file in UnifiedIO.Directory.GetFiles("/games", "*.gam"))
+        {
+            TGame game = JsonHelper.Deserialize<TGame>(UnifiedIO.File.ReadText(file));
+            allgames[game.Id] = game;
+        }
+    }
 
     /// <summary>Shows the held data of the game again in its row.</summary>
     public virtual void UpdateGame(Guid gameid)

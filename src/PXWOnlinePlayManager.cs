@@ -82,6 +82,7 @@ public class PXWOnlinePlayManager : OnlinePlayManagerBase<PXWGame, PXWPlayer, PX
 				{
 					unended = new System.Collections.Generic.List<PXWGame>();
 				}
+				this.ReadSavedGames();
 				System.Collections.Generic.List<PXWGame> nonAIPvPgames = new System.Collections.Generic.List<PXWGame>();
 				foreach(PXWGame game in this.allgames.Values)
 				{

@@ -1,14 +1,16 @@
 using System;
 using ddNet.BaseLogic.BaseModel;
 using I2.Loc;
+using ddNet.BaseLogic.ddNetMessaging.Signals;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
 /// One row of the running-games list. While updatetime is set it counts down the turn's time each
-/// second; when the opponent's time has run out, the victory button claims the win.
+/// second; when the opponent's time has run out, the victory button claims the win. A click on the row opens its game.
 /// </summary>
-public abstract class RunningGameBase<TGame, TPlayer, TStatistics> : MonoBehaviour
+public abstract class RunningGameBase<TGame, TPlayer, TStatistics> : MonoBehaviour, IPointerClickHandler
     where TGame : IBaseGame<TGame, TPlayer, TStatistics>
 {
     public Button SurrenderButton;
@@ -23,6 +25,36 @@ public abstract class RunningGameBase<TGame, TPlayer, TStatistics> : MonoBehavio
 
     public abstract void Init(TGame g, bool infocus);
     protected abstract void EndGameBecauseOfDueTimeAPICall();
+
+    protected virtual void Awake()
+    {
+        VictoryButton.onClick.AddListener(VictoryClicked);
+        SurrenderButton.onClick.AddListener(SurrenderClicked);
+    }
+
+    /// <summary>Opens the row's game: a local AI game from the held copy, an online one as the server has it.</summary>
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        if (game.MetaGameInfos.GameType == GameType.AI)
+        {
+            MenuScreenManagerBase<TGame, TPlayer, TStatistics>.Instance.ReloadGame(game);
+        }
+        else
+        {
+            MessageManager.Instance.RequestChangeGame(game.Id);
+        }
+    }
+
+    /// <summary>The own player gives the game up, as on the game screen; the game leaves the list.</summary>
+    public void SurrenderClicked()
+    {
+        MessageManager.GameHub.SurrenderGame(new GuidSignal(game.Id)).Done(delegate
+        {
+            GameHolder<TGame, TPlayer, TStatistics>.Instance.Games.Remove(game.Id);
+            MessageManager.GameHub.ArchiveGame(new GuidSignal(game.Id));
+            TrashMan.despawn(gameObject);
+        });
+    }
 
     public void UpdateTime()
     {

@@ -28,6 +28,10 @@ public abstract class TopPanelManager : zfMonoBehaviourSingleton<TopPanelManager
     public void ChangeState(GameState state)
     {
         State = state;
+        if (state == GameState.InMenu)
+        {
+            SetVictoryState(false);
+        }
         UpdateData();
     }
 

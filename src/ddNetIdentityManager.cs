@@ -3,17 +3,21 @@ using Promises;
 using UnityEngine;
 
 /// <summary>
-/// This device's player identity: a Guid made once and kept in PlayerPrefs, and the game's prefix
-/// used for picture names and server data.
+/// This device's player identity: a Guid made once and kept in PlayerPrefs until the server reports the account's
+/// own (AccountInformationHolder), and the game's prefix used for picture names and server data.
 /// </summary>
 public class ddNetIdentityManager : zfMonoBehaviourSingleton<ddNetIdentityManager>
 {
     public string GamePrefix = "pxw";
 
-    public Guid ddNetId { get; private set; }
+    /// <summary>The own id: the account id held in AccountInformationHolder.</summary>
+    public Guid ddNetId
+    {
+        get { return zfMonoBehaviourSingleton<AccountInformationHolder>.Instance.Id; }
+    }
 
     /// <summary>
-    /// Loads the stored identity, or registers a new one on first use, and makes it the account id.
+    /// Loads the stored identity, or registers a new one on first use, as the account id until the server reports it.
     /// </summary>
     public Promise RegisterOrLogin()
     {
@@ -27,11 +31,7 @@ public class ddNetIdentityManager : zfMonoBehaviourSingleton<ddNetIdentityManage
                 id = Guid.NewGuid();
                 PlayerPrefs.SetString("ddNetId", id.ToString());
             }
-            ddNetId = id;
-        }
-        if (zfMonoBehaviourSingleton<AccountInformationHolder>.Instance.Id == Guid.Empty)
-        {
-            zfMonoBehaviourSingleton<AccountInformationHolder>.Instance.Id = ddNetId;
+            zfMonoBehaviourSingleton<AccountInformationHolder>.Instance.Id = id;
         }
         deferred.Resolve();
         return deferred.Promise();

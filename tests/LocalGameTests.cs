@@ -158,7 +158,7 @@ public class LocalGameTests
     [Fact]
     public void AGameAgainstHooRunsToTheEnd()
     {
-        StartGame("Hoo medium");
+        StartGame("Hoo (medium)");
         var holder = GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData();
         Assert.Equal(GameType.AI, Game.MetaGameInfos.GameType);
         Assert.Equal(new[] { Game.PlayerTwoID }, holder.AiPlayers);

@@ -1,5 +1,5 @@
 // Stand-in for TrashMan's object pools: one pool per prefab. spawn reuses a despawned instance of the prefab or
-// clones the prefab; despawn deactivates an instance and returns it to its pool (objects not spawned here are destroyed).
+// clones the prefab; despawn deactivates an instance, takes it out of its parent and returns it to its pool (objects not spawned here are destroyed).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -41,6 +41,7 @@ public static class TrashMan
             return;
         }
         instance.SetActive(false);
+        instance.transform.SetParent(null, false);
         if (!pools.ContainsKey(prefab))
         {
             pools[prefab] = new Stack<GameObject>();

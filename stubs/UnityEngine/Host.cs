@@ -110,9 +110,16 @@ namespace UnityEngine
         }
 
         /// <summary>Finds a game object, inactive ones too, by name or by the end of its path ("Panel/OK": an "OK"
-        /// whose parent is a "Panel"); the first in scene order.</summary>
+        /// whose parent is a "Panel"); the first in scene order, or the n-th with "#n" at the end ("Row/OK#2").</summary>
         public static GameObject Find(string path)
         {
+            int skip = 0;
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out skip))
+            {
+                path = path.Substring(0, hash);
+                skip--;
+            }
             string[] names = path.Split('/');
             foreach (GameObject root in roots)
             {
@@ -125,7 +132,7 @@ namespace UnityEngine
                         step = step.parent;
                         index--;
                     }
-                    if (index < 0)
+                    if (index < 0 && skip-- == 0)
                     {
                         return candidate.gameObject;
                     }

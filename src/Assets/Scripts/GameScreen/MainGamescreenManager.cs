@@ -1403,8 +1403,10 @@ namespace Assets.Scripts.GameScreen
             TutorialScreenManager._.Hide();
             TutorialScreenManager._.DisableAnims();
             // The current game id is cleared before the exit transitions. Any later
-            // GetCurrentGameData call during the exit does not see this game.
+            // GetCurrentGameData call during the exit does not see this game, and what is still
+            // queued for it is dropped.
             GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.CurrentGameGuid = Guid.Empty;
+            MessageManager.Instance.EmptyQueues();
             Menu.StartTransition("Exit");
 		    // Both exits tear down the same way. The only difference is whether the running games
 		    // list is opened after the menu loads.
