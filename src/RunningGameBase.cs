@@ -1,14 +1,15 @@
 using System;
 using ddNet.BaseLogic.BaseModel;
-using I2.Loc;
 using ddNet.BaseLogic.ddNetMessaging.Signals;
+using I2.Loc;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
 /// One row of the running-games list. While updatetime is set it counts down the turn's time each
-/// second; when the opponent's time has run out, the victory button claims the win. A click on the row opens its game.
+/// second; when the opponent's time has run out, the victory button claims the win. A click on the
+/// row opens its game.
 /// </summary>
 public abstract class RunningGameBase<TGame, TPlayer, TStatistics> : MonoBehaviour, IPointerClickHandler
     where TGame : IBaseGame<TGame, TPlayer, TStatistics>
@@ -26,6 +27,7 @@ public abstract class RunningGameBase<TGame, TPlayer, TStatistics> : MonoBehavio
     public abstract void Init(TGame g, bool infocus);
     protected abstract void EndGameBecauseOfDueTimeAPICall();
 
+    /// <summary>The row's buttons call their handlers.</summary>
     protected virtual void Awake()
     {
         VictoryButton.onClick.AddListener(VictoryClicked);

@@ -1,5 +1,6 @@
 // Stand-in for TrashMan's object pools: one pool per prefab. spawn reuses a despawned instance of the prefab or
-// clones the prefab; despawn deactivates an instance, takes it out of its parent and returns it to its pool (objects not spawned here are destroyed).
+// clones the prefab; despawn deactivates an instance, takes it out of its parent and returns it to its pool (objects
+// not spawned here are destroyed).
 using System.Collections.Generic;
 using UnityEngine;
 
