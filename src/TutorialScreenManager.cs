@@ -39,10 +39,13 @@ public class TutorialScreenManager : zfMonoBehaviourSingleton<TutorialScreenMana
 
     /// <summary>
     /// Shows the text of a step. With showContinue the player goes on with the panel's button, otherwise by playing;
-    /// anchor names the corner the panel stands in (empty: the middle).
+    /// anchor names the corner the panel stands in (empty: the middle). The previous step's explanations and hand
+    /// animations go: each step shows its own.
     /// </summary>
     public void Show(int step, int stepCount, bool showContinue, bool showCharacter, string anchor)
     {
+        HideExplanations();
+        DisableAnims();
         stepText.text = ScriptLocalization.Get("Tutorial" + step);
         progressText.text = (step + 1) + "/" + stepCount;
         continueButton.SetActive(showContinue);
@@ -59,6 +62,11 @@ public class TutorialScreenManager : zfMonoBehaviourSingleton<TutorialScreenMana
     public void Hide()
     {
         panel.StartTransition("Exit");
+        HideExplanations();
+    }
+
+    private void HideExplanations()
+    {
         foreach (var explanation in new[] { pointsExplanation, buttonExplanation, holesExplanation, nextPiecesExplanation, incomeExplanation, bonusExplanation, menuExplanation })
         {
             explanation.SetActive(false);

@@ -132,6 +132,7 @@ public class ViewsTests
             Run("call TutorialScreenManager.ContinueClicked");
         }
         Assert.Equal("20/20", Progress);
+        Assert.Equal(new[] { "menuExplanation" }, panels.Where(panel => Commands.Find("TutorialScreenManager/" + panel).activeSelf));
         Assert.Equal(1f, TutorialMenuManager.Instance.TutorialImage.color.r);
 
         Scene.Build(null, data);
