@@ -18,28 +18,8 @@ public class PXWNewGameManager : NewGameManager
 		Clear();
 		PlayerInfo.gameObject.SetActive(false);
 
-		string name = PlayerPrefs.GetString("ProfileName");
-		// An empty stored profile name falls back to the localized "Local Player".
-		if(name == string.Empty)
-		{
-			name = ScriptLocalization.Get("Local Player");
-		}
-
 		mode = GameManagerMode.Local;
-		
-		GameObject playerbase = (GameObject)Instantiate(MenuPlayerPrefab);
-		// The stored profile image is used if there is one; otherwise the game prefix plus "_STD"
-		// is the default picture.
-		playerbase.GetComponent<MenuPlayer>().Init(true, false, 0, name, null, PlayerPrefs.GetString("ProfileImage", this.zfInstantReference<ddNetIdentityManager>().GamePrefix + "_STD"));
-		playerbase.transform.SetParent(DropHandlers[0].transform);
-		DropHandlers[0].GetComponent<PlayerDropHandler>().Content = playerbase;
-		// Content is assigned before CheckContent so the handler sees the new player.
-		DropHandlers[0].GetComponent<PlayerDropHandler>().CheckContent();
-		SetPlayer(playerbase.GetComponent<MenuPlayer>(), 0);
-		playerbase.transform.localPosition = Vector3.zero;
-		playerbase.transform.localScale = new Vector3(1f, 1f, 1f);
-		// The seated player can be dragged in either direction.
-		playerbase.GetComponent<PlayerDragHandler>().DragTriggerDir = DragTriggerDir.Both;
+		SeatLocalPlayer();
 
 		// Add AI's
 		GameObject guest = (GameObject)Instantiate(MenuPlayerPrefab);
@@ -70,6 +50,34 @@ public class PXWNewGameManager : NewGameManager
 	}
 
 	/// <summary>
+	/// Seats the local player, with the stored profile name and picture, in seat 0 of the lobby.
+	/// </summary>
+	private MenuPlayer SeatLocalPlayer()
+	{
+		string name = PlayerPrefs.GetString("ProfileName");
+		// An empty stored profile name falls back to the localized "Local Player".
+		if(name == string.Empty)
+		{
+			name = ScriptLocalization.Get("Local Player");
+		}
+
+		GameObject playerbase = (GameObject)Instantiate(MenuPlayerPrefab);
+		// The stored profile image is used if there is one; otherwise the game prefix plus "_STD"
+		// is the default picture.
+		playerbase.GetComponent<MenuPlayer>().Init(true, false, 0, name, null, PlayerPrefs.GetString("ProfileImage", this.zfInstantReference<ddNetIdentityManager>().GamePrefix + "_STD"));
+		playerbase.transform.SetParent(DropHandlers[0].transform);
+		DropHandlers[0].GetComponent<PlayerDropHandler>().Content = playerbase;
+		// Content is assigned before CheckContent so the handler sees the new player.
+		DropHandlers[0].GetComponent<PlayerDropHandler>().CheckContent();
+		SetPlayer(playerbase.GetComponent<MenuPlayer>(), 0);
+		playerbase.transform.localPosition = Vector3.zero;
+		playerbase.transform.localScale = new Vector3(1f, 1f, 1f);
+		// The seated player can be dragged in either direction.
+		playerbase.GetComponent<PlayerDragHandler>().DragTriggerDir = DragTriggerDir.Both;
+		return playerbase.GetComponent<MenuPlayer>();
+	}
+
+	/// <summary>
 	/// Builds the lobby of a custom game: the local player, as the account's own friend entry, in seat 0, and the
 	/// account's friends to choose from.
 	/// </summary>
@@ -81,16 +89,8 @@ public class PXWNewGameManager : NewGameManager
 		ddNetIdentityManager identity = this.zfInstantReference<ddNetIdentityManager>();
 		identity.RegisterOrLogin().Done(() => ProfileRepo.Instance.Friends(identity.ddNetId).Done(friends =>
 		{
-			string name = PlayerPrefs.GetString("ProfileName", ScriptLocalization.Get("Local Player"));
-			string image = PlayerPrefs.GetString("ProfileImage", identity.GamePrefix + "_STD");
-			GameObject playerbase = (GameObject)Instantiate(MenuPlayerPrefab);
-			playerbase.GetComponent<MenuPlayer>().Init(true, false, 0, name, new FriendInfo { ddNetId = identity.ddNetId, DisplayName = name, ProfilePicUrl = image }, image);
-			playerbase.transform.SetParent(DropHandlers[0].transform);
-			DropHandlers[0].GetComponent<PlayerDropHandler>().Content = playerbase;
-			DropHandlers[0].GetComponent<PlayerDropHandler>().CheckContent();
-			SetPlayer(playerbase.GetComponent<MenuPlayer>(), 0);
-			playerbase.transform.localPosition = Vector3.zero;
-			playerbase.GetComponent<PlayerDragHandler>().DragTriggerDir = DragTriggerDir.Both;
+			MenuPlayer own = SeatLocalPlayer();
+			own.FriendInfo = new FriendInfo { ddNetId = identity.ddNetId, DisplayName = own.Name, ProfilePicUrl = own.ImageName };
 			foreach (FriendInfo friend in friends.Values)
 			{
 				GameObject player = (GameObject)Instantiate(MenuPlayerPrefab);
