@@ -43,7 +43,7 @@ public class LocalGameTests
     }
 
     /// <summary>Lets frames pass until the screen is ready, then a little longer for the last animation.</summary>
-    private static void Until(Func<bool> ready)
+    internal static void Until(Func<bool> ready)
     {
         for (int i = 0; i < 200 && !(ready() && MessageManager.Instance.AreQueuesEmpty()); i++)
         {

@@ -29,16 +29,6 @@ public class RunningGamesTests
         }
     }
 
-    private static void Until(Func<bool> ready)
-    {
-        for (int i = 0; i < 200 && !(ready() && MessageManager.Instance.AreQueuesEmpty()); i++)
-        {
-            Host.Run(0.5f, Commands.FrameTime);
-        }
-        Assert.True(ready());
-        Host.Run(2f, Commands.FrameTime);
-    }
-
     /// <summary>Opens the running games and returns the opponents' names the rows show, in order.</summary>
     private string[] Rows()
     {
@@ -50,15 +40,15 @@ public class RunningGamesTests
     public void ASavedAIGameIsListedAfterARestartAndGoesOnWhereItWasLeft()
     {
         Run("call PXWIntroManager.ContinueClicked", "call PXWMainMenu.LocalGameClicked", "click \"Hoo (medium)\"", "call NewGameManager.StartGameClicked");
-        Until(() => TokenShown);
+        LocalGameTests.Until(() => TokenShown);
         PXWGame game = Current.Data;
         Run("drag tokenDragHandler 100 0");
-        Until(() => TokenShown && game.CurrentPlayer == game.PlayerOneID && game.Players[game.PlayerTwoID].TimeIndex > 0);
+        LocalGameTests.Until(() => TokenShown && game.CurrentPlayer == game.PlayerOneID && game.Players[game.PlayerTwoID].TimeIndex > 0);
         game.Players[game.CurrentPlayer].Buttons = 20;
         PuzzleCircleManager.Instance.CheckAllPriceTags(game.PiecesLeft);
         PuzzleCircleManager.Instance.EnablePurchaseDragging();
         Run("drag Piece" + game.PiecesLeft[0] + " 0 -5 onto PlayerBoardManagers0_Cell44");
-        Until(() => PuzzlePieceDragHandler.draggedObject != null && PuzzlePieceDragHandler.draggedObject.PlaceEnabled);
+        LocalGameTests.Until(() => PuzzlePieceDragHandler.draggedObject != null && PuzzlePieceDragHandler.draggedObject.PlaceEnabled);
         string saved = JsonHelper.Serialize(game);
         string hud = Commands.Find("playerHuds1/ButtonAmount").GetComponent<Text>().text;
         Run("call MainGameScreenManager.ToRunningGamesClicked");
@@ -68,7 +58,7 @@ public class RunningGamesTests
         Host.Run(Commands.Settle, Commands.FrameTime);
         Assert.Equal(new[] { "Anna", "Bert", "Hoo (medium)" }, Rows());
         Run("click \"RunningGamePrefab(Clone)#3\"");
-        Until(() => PuzzlePieceDragHandler.draggedObject != null && PuzzlePieceDragHandler.draggedObject.PlaceEnabled);
+        LocalGameTests.Until(() => PuzzlePieceDragHandler.draggedObject != null && PuzzlePieceDragHandler.draggedObject.PlaceEnabled);
         Assert.Equal(saved, JsonHelper.Serialize(Current.Data));
         Assert.Equal(new[] { game.PlayerTwoID }, Current.AiPlayers);
         Assert.Equal("Piece" + game.PieceToPlace, PuzzlePieceDragHandler.draggedObject.name);
@@ -81,7 +71,7 @@ public class RunningGamesTests
     {
         Assert.Equal(new[] { "Anna", "Bert" }, Rows());
         Run("click \"RunningGamePrefab(Clone)#1\"");
-        Until(() => TokenShown);
+        LocalGameTests.Until(() => TokenShown);
         Assert.Equal(Guid.Parse("a0000000-0000-4000-8000-00000000000a"), Current.Data.Id);
         Assert.Equal(new[] { Current.Data.PlayerOneID }, Current.LocalPlayers);
         Assert.Equal(1, Commands.Find("playerHuds0/Minimap/Pieces").transform.childCount);
