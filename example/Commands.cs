@@ -71,14 +71,22 @@ public static class Commands
         return Host.Find(name) ?? throw new ArgumentException("No object named " + name);
     }
 
-    /// <summary>Invokes Type.Method on the scene object having that component, as a button's onClick does.</summary>
+    /// <summary>Invokes Type.Method on the scene object having that component, as a button's onClick does; the first
+    /// such component in scene order, or the n-th with "#n" after the type ("PXWReplay#2.Clicked": the second row's).</summary>
     private static void Call(string target, string[] args, TextWriter output)
     {
         int dot = target.LastIndexOf('.');
         string typeName = target.Substring(0, dot);
         string methodName = target.Substring(dot + 1);
+        int skip = 0;
+        int hash = typeName.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(typeName.Substring(hash + 1), out skip))
+        {
+            typeName = typeName.Substring(0, hash);
+            skip--;
+        }
         MonoBehaviour component = Host.Roots.SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>(true))
-            .FirstOrDefault(c => IsNamed(c.GetType(), typeName)) ?? throw new ArgumentException("No component " + typeName);
+            .Where(c => IsNamed(c.GetType(), typeName)).Skip(skip).FirstOrDefault() ?? throw new ArgumentException("No component " + target.Substring(0, dot));
         MethodInfo method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length)
             ?? throw new ArgumentException("No public method " + methodName + " with " + args.Length + " arguments on " + typeName);
         object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
