@@ -76,15 +76,9 @@ public static class Commands
     private static void Call(string target, string[] args, TextWriter output)
     {
         int dot = target.LastIndexOf('.');
-        string typeName = target.Substring(0, dot);
+        int skip;
+        string typeName = Host.WithoutIndex(target.Substring(0, dot), out skip);
         string methodName = target.Substring(dot + 1);
-        int skip = 0;
-        int hash = typeName.LastIndexOf('#');
-        if (hash > 0 && int.TryParse(typeName.Substring(hash + 1), out skip))
-        {
-            typeName = typeName.Substring(0, hash);
-            skip--;
-        }
         MonoBehaviour component = Host.Roots.SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>(true))
             .Where(c => IsNamed(c.GetType(), typeName)).Skip(skip).FirstOrDefault() ?? throw new ArgumentException("No component " + target.Substring(0, dot));
         MethodInfo method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length)

@@ -113,14 +113,8 @@ namespace UnityEngine
         /// whose parent is a "Panel"); the first in scene order, or the n-th with "#n" at the end ("Row/OK#2").</summary>
         public static GameObject Find(string path)
         {
-            int skip = 0;
-            int hash = path.LastIndexOf('#');
-            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out skip))
-            {
-                path = path.Substring(0, hash);
-                skip--;
-            }
-            string[] names = path.Split('/');
+            int skip;
+            string[] names = WithoutIndex(path, out skip).Split('/');
             foreach (GameObject root in roots)
             {
                 foreach (Transform candidate in root.GetComponentsInChildren<Transform>(true))
@@ -139,6 +133,20 @@ namespace UnityEngine
                 }
             }
             return null;
+        }
+
+        /// <summary>The name without a "#n" at its end, and how many of that name come before the one it picks (n - 1;
+        /// 0 without one).</summary>
+        public static string WithoutIndex(string name, out int skip)
+        {
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out skip))
+            {
+                skip--;
+                return name.Substring(0, hash);
+            }
+            skip = 0;
+            return name;
         }
 
         private static List<MonoBehaviour> ActiveBehaviours()
