@@ -74,7 +74,7 @@ public class ddNetSocialHub : Hub
     
     public Promise<ddNet.BaseLogic.ddNetMessaging.Signals.EmptySignal> SetReplayPublic(SetReplayFavouriteOrPublicSignal signal)
     {
-        return ddNetSignalRHubRunner.Execute<EmptySignal, SetReplayFavouriteOrPublicSignal>(this, "SetReplayFavouriteOrPublic", signal, System.Guid.NewGuid(), false);
+        return ddNetSignalRHubRunner.Execute<EmptySignal, SetReplayFavouriteOrPublicSignal>(this, "SetReplayPublic", signal, System.Guid.NewGuid(), false);
     }    
     public Promise<ddNet.BaseLogic.ddNetMessaging.Signals.EmptySignal> SetReplayFavourite(SetReplayFavouriteOrPublicSignal signal)
     {

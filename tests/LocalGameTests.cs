@@ -182,6 +182,26 @@ public class LocalGameTests
     }
 
     [Fact]
+    public void BetweenTwoAIsEachHudFollowsItsSeat()
+    {
+        Run("call PXWIntroManager.ContinueClicked", "call PXWMainMenu.LocalGameClicked", "drag \"Lula (easy)\" 50 0 onto DropHandlers0",
+            "click \"Hoo (medium)\"", "call NewGameManager.StartGameClicked");
+        Animator[] markers = { Commands.Find("playerHuds0/MarkerAnimator").GetComponent<Animator>(), Commands.Find("playerHuds1/MarkerAnimator").GetComponent<Animator>() };
+        Until(() => markers[0].GetBool("Play") || markers[1].GetBool("Play"));
+        Assert.Empty(GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData().LocalPlayers);
+        Assert.True(markers[0].GetBool("Play"));
+
+        // Player one's move shows on HUD 0 when player two's turn is marked, before player two moves.
+        for (int i = 0; i < 400 && !markers[1].GetBool("Play"); i++)
+        {
+            Host.Run(0.1f, Commands.FrameTime);
+        }
+        Assert.False(markers[0].GetBool("Play"));
+        Assert.Equal(Game.Players[Game.PlayerOneID].Buttons.ToString(), Text("playerHuds0/ButtonAmount"));
+        Assert.Equal("5", Text("playerHuds1/ButtonAmount"));
+    }
+
+    [Fact]
     public void APieceDroppedWhereItDoesNotFitIsNotPlacedAndPlacingGoesOn()
     {
         StartGame("Guest");

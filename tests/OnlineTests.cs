@@ -107,6 +107,14 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void AGameTheServerFailsToSendLetsTheNextRequestRun()
+    {
+        Start("\"ddNetGameHub.Game\": { \"error\": \"not found\" },");
+        Run("call PXWIntroManager.ContinueClicked", "call PXWGameInviteNotification.PlayClicked", "wait 1", "call PXWGameInviteNotification.PlayClicked", "wait 1");
+        Assert.Equal(2, printed.ToString().Split("Server: ddNetGameHub.Game ").Length - 1);
+    }
+
+    [Fact]
     public void AnInvitationAndAnEndedGameAppearInTheMenuWithWorkingButtons()
     {
         Start();

@@ -21,5 +21,11 @@ namespace UnityEngine
         {
             bools[name] = value;
         }
+
+        public bool GetBool(string name)
+        {
+            bool value;
+            return bools.TryGetValue(name, out value) && value;
+        }
     }
 }

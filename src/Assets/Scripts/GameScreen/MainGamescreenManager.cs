@@ -425,9 +425,9 @@ namespace Assets.Scripts.GameScreen
                 UpdatePlayerHUD(game.Data.PlayerOneID, false, true);
 				UpdatePlayerHUD(game.Data.PlayerTwoID, false, true);
 			    var hudnumber = 0;
-                // With fewer than two local players, HUD 0 is the local side, so any non-local
-                // player uses HUD 1. With two local players, the HUD follows the seat.
-                if (game.LocalPlayers.Count < 2)
+                // With one local player, HUD 0 is the local side, so the other player uses
+                // HUD 1. With none or two local players, the HUD follows the seat.
+                if (game.LocalPlayers.Count == 1)
                 {
                     if (!game.LocalPlayers.Contains(playerId))
                     {
@@ -510,9 +510,9 @@ namespace Assets.Scripts.GameScreen
             blockInterface = true;
 			Action afteraction = () => {
                 blockInterface = false;
-                // The coin HUD is chosen like the turn HUD. With one or no local player, 0 is
-                // local and 1 is the other player. With two local players, the index follows the
-                // seat.
+                // The coin HUD is chosen like the turn HUD. With one local player, 0 is local
+                // and 1 is the other player. With none or two local players, the index follows
+                // the seat.
                 if (game.LocalPlayers.Contains(playerId) && game.LocalPlayers.Count < 2)
                 {
                     ButtonMover.Instance.MoveButtonFromBagToPlayer(0,amount,()=>{
@@ -520,7 +520,7 @@ namespace Assets.Scripts.GameScreen
                         def.Resolve();
                     });
                 } 
-                else if (!game.LocalPlayers.Contains(playerId) && game.LocalPlayers.Count < 2)
+                else if (!game.LocalPlayers.Contains(playerId) && game.LocalPlayers.Count == 1)
                 {
                      ButtonMover.Instance.MoveButtonFromBagToPlayer(1,amount,()=>{
                         playerHuds[1].ChangeButtonCount(amount);
@@ -593,7 +593,7 @@ namespace Assets.Scripts.GameScreen
 	            playerHuds[0].ChangeButtonCount(-amount);
                 ButtonMover.Instance.MoveButtonFromPlayerToBag(0, amount, () => { CurrentPriceTagManager.Instance.StopAnimations(); def.Resolve(); });
 	        }
-	        else if (!game.LocalPlayers.Contains(playerId) && game.LocalPlayers.Count < 2)
+	        else if (!game.LocalPlayers.Contains(playerId) && game.LocalPlayers.Count == 1)
 	        {
 	            playerHuds[1].ChangeButtonCount(-amount);
                 ButtonMover.Instance.MoveButtonFromPlayerToBag(1, amount, () => { CurrentPriceTagManager.Instance.StopAnimations(); def.Resolve(); });
@@ -912,9 +912,9 @@ namespace Assets.Scripts.GameScreen
             }
             SoundManager.Instance.Play("ZoomOut");
             PuzzleCircleManager.Instance.HideBlocker();
-            // A second zoom sound plays when the timeline is not in "ZoomOut". In that case the
+            // A second zoom sound plays when the timeline is not in "Enter". In that case the
             // sound plays twice.
-            if (CenterTimelineManager.Instance.GetComponent<zfTransformTweener>().CurrentTransition != "ZoomOut")
+            if (CenterTimelineManager.Instance.GetComponent<zfTransformTweener>().CurrentTransition != "Enter")
             {
                 SoundManager.Instance.Play("ZoomOut");
             }
@@ -946,7 +946,7 @@ namespace Assets.Scripts.GameScreen
             }
             SoundManager.Instance.Play("ZoomOut");
             PuzzleCircleManager.Instance.HideBlocker();
-            if (CenterTimelineManager.Instance.GetComponent<zfTransformTweener>().CurrentTransition != "ZoomOut")
+            if (CenterTimelineManager.Instance.GetComponent<zfTransformTweener>().CurrentTransition != "Enter")
             {
                 SoundManager.Instance.Play("ZoomOut");
             }
@@ -1402,6 +1402,7 @@ namespace Assets.Scripts.GameScreen
             Blocker.SetActive(false); 
             TutorialScreenManager._.Hide();
             TutorialScreenManager._.DisableAnims();
+            DisableGestures();
             // The current game id is cleared before the exit transitions. Any later
             // GetCurrentGameData call during the exit does not see this game, and what is still
             // queued for it is dropped.

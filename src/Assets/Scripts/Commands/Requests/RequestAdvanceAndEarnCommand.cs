@@ -23,16 +23,17 @@ namespace Assets.Scripts.Commands.Requests {
             var deferred = new Deferred<Exception>();
 
             try {
-                // Resolving does not return: execution goes on, and with an empty id
-                // GetCurrentGameData below may be null.
-                if (GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.CurrentGameGuid == Guid.Empty) deferred.Resolve();
+                // With no current game there is nothing to send or show.
+                if (GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.CurrentGameGuid == Guid.Empty) {
+                    deferred.Resolve();
+                    return deferred.Promise();
+                }
 
                 if (!GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData().IsLocal) {
                     MessageManager.GameHub.AdvanceAndEarn(signal).Done(delegate (GameCommandReplySignal err) {
                         deferred.Resolve();
                     }).Fail(delegate (GameCommandReplySignal err) {
-                        // Rejected without an exception, so failure carries no error detail.
-                        deferred.Reject();
+                        deferred.Reject(new Exception("AdvanceAndEarn refused by the server"));
                     });
                 }
                 else {

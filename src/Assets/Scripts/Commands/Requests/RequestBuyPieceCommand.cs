@@ -24,14 +24,17 @@ namespace Assets.Scripts.Commands.Requests {
             var deferred = new Deferred<Exception>();
 
             try {
-                // Resolving does not return: the checks below still run with the empty id.
-                if (GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.CurrentGameGuid == Guid.Empty) deferred.Resolve();
+                // With no current game there is nothing to send or show.
+                if (GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.CurrentGameGuid == Guid.Empty) {
+                    deferred.Resolve();
+                    return deferred.Promise();
+                }
 
                 if (!GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData().IsLocal) {
                     MessageManager.GameHub.BuyPiece(signal).Done(delegate (GameCommandReplySignal err) {
                         deferred.Resolve();
                     }).Fail(delegate (GameCommandReplySignal err) {
-                        deferred.Reject();
+                        deferred.Reject(new Exception("BuyPiece refused by the server"));
                     });
                 }
                 else {

@@ -20,8 +20,6 @@ namespace Assets.Scripts.Commands.Requests {
 
             try {
                 MainGameScreenManager.Instance.SkipAnimations = false;
-                // The promise resolves only in Done; nothing here rejects it if the server call
-                // fails, so it can stay pending.
                 MessageManager.GameHub.Game(new GameSignal() { GameId = this.gameid }).Done(delegate(GameReplySignal<PXWGame> reply) {
                     if (reply.Game.PreviousState != null) {
                         // Pieces are rebuilt for the current and previous state before the game is
@@ -35,6 +33,9 @@ namespace Assets.Scripts.Commands.Requests {
                     MenuScreenManagerBase<PXWGame, PXWPlayer, PXWStatistics>.Instance.ReloadGame(GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.Games[this.gameid].Data);
                     LoadingBlockerManager.Instance.HideBlock();
                     deferred.Resolve();
+                }).Fail(delegate(GameReplySignal<PXWGame> reply) {
+                    LoadingBlockerManager.Instance.HideBlock();
+                    deferred.Reject(new Exception("Game " + this.gameid + " not loaded"));
                 });
             }
             catch (Exception error) {

@@ -32,11 +32,11 @@ namespace Assets.Scripts.Commands.Requests
             var def = new Promises.Deferred<Exception>();
             try
             {
-                // An empty current game id resolves the promise here, but execution still
-                // continues below.
+                // With no current game there is nothing to send or show.
                 if (GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.CurrentGameGuid == Guid.Empty)
                 {
                     def.Resolve();
+                    return def.Promise();
                 }
                 if (!GameHolder<PXWGame, PXWPlayer, PXWStatistics>.Instance.GetCurrentGameData().IsLocal)
                 {
@@ -49,7 +49,7 @@ namespace Assets.Scripts.Commands.Requests
                         })
                         .Fail((err) =>
                         {
-                            def.Reject();
+                            def.Reject(new Exception("PlacePiece refused by the server"));
                         });
                 }
                 else
