@@ -81,7 +81,7 @@ public class PXWTopPanelManager : TopPanelManager
 					this.SetVictoryState(false);
 				}
 			}
-			else if (!zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games.ContainsKey(zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid) || zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.Games[zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>._.CurrentGameGuid].Data.MetaGameInfos.GameType != GameType.TutorialGame)
+			else if (zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.GetCurrentGameData() == null || zfMonoBehaviourSingleton<GameHolder<PXWGame, PXWPlayer, PXWStatistics>>.Instance.GetCurrentGameData().Data.MetaGameInfos.GameType != GameType.TutorialGame)
 			{
 				this.timer.text = string.Empty;
 				this.SetVictoryState(false);
